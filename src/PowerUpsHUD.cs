@@ -33,7 +33,7 @@ public class PowerUpsHUD : MonoBehaviour
 
     void Update()
     {
-        if (currentPowerUp.id != PowerUpID.None)
+        if (currentPowerUp.id != PowerUpID.NoPowerUp)
         {
             float t = currentPowerUp.StateTime / currentPowerUp.stateDuration;
             slider.value = 1 - t;
@@ -46,7 +46,7 @@ public class PowerUpsHUD : MonoBehaviour
 
     void PowerUpsModel_OnStateStart(PowerUpID state, params object[] args)
     {
-        if (state != PowerUpID.None)
+        if (state != PowerUpID.NoPowerUp)
         {
             gameObject.SetActive(true);
             sliderFill.color = gameModel.powerUpsModel.GetState(state).FillColor;

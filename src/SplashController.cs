@@ -48,7 +48,7 @@ public class SplashController : MonoBehaviour
         {
             CheckVersion();
         }
-        else if (GlobalVars.Instance.IsLoading == GlobalVars.LoadingState.LoadingDidStart)
+        else if (GlobalVars.Instance.IsLoading == GlobalVars.LoadingState.AppStart)
         {
             serverController.GetAdminData(new ServerController.AdminDataFinishedCallback(AdminFileLoadedCallback));
         }

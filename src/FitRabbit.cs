@@ -1,0 +1,4 @@
+// TODO: the FitRabbit enemy.
+public class FitRabbit : AbstractEnemy
+{
+}

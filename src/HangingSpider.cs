@@ -1,0 +1,4 @@
+// TODO: the HangingSpider enemy.
+public class HangingSpider : AbstractEnemy
+{
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Selection callbacks dispatched by SelectionHelper.
+/// </summary>
+public interface ISelectable
+{
+    void OnSelect();
+
+    void OnDeselect();
+}

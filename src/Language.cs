@@ -1,0 +1,10 @@
+/// <summary>
+/// Languages of LanguageManager.
+/// </summary>
+public enum Language
+{
+    English,
+    Spanish,
+    Portuguese,
+    French
+}

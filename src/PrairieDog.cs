@@ -1,0 +1,4 @@
+// TODO: the PrairieDog enemy.
+public class PrairieDog : AbstractEnemy
+{
+}

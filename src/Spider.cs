@@ -1,0 +1,4 @@
+// TODO: the Spider enemy.
+public class Spider : AbstractEnemy
+{
+}

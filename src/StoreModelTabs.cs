@@ -1,0 +1,11 @@
+/// <summary>
+/// Inspector tabs of StoreModel.
+/// </summary>
+public enum StoreModelTabs
+{
+    Skins,
+    Consumables,
+    Upgradables,
+    Permanent,
+    Coins
+}

@@ -1,0 +1,4 @@
+// TODO: the Turtle enemy.
+public class Turtle : AbstractEnemy
+{
+}

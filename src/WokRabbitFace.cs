@@ -1,0 +1,8 @@
+/// <summary>
+/// Facial expression of the rabbit.
+/// </summary>
+public enum WokRabbitFace
+{
+    Serious,
+    Happy
+}

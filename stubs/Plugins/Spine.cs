@@ -1,0 +1,123 @@
+// Stand-in for the Spine runtime (spine-csharp, namespace Spine) and spine-unity (namespace Spine.Unity):
+// animation bookkeeping only (tracks, times, time scales); no skeleton data and no drawing.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Spine
+{
+    public class EventData
+    {
+        public string Name { get; private set; }
+
+        public EventData(string name)
+        {
+            Name = name;
+        }
+    }
+
+    public class Event
+    {
+        public EventData Data { get; private set; }
+
+        public Event(EventData data)
+        {
+            Data = data;
+        }
+    }
+
+    public class TrackEntry
+    {
+        public int TrackIndex { get; internal set; }
+        public string Animation { get; internal set; }
+        public bool Loop { get; set; }
+        public float TimeScale { get; set; } = 1f;
+        public float TrackTime { get; set; }
+
+        public event AnimationState.TrackEntryEventDelegate Event;
+    }
+
+    public class AnimationState
+    {
+        public delegate void TrackEntryEventDelegate(TrackEntry trackEntry, Event e);
+
+        readonly List<TrackEntry> tracks = new List<TrackEntry>();
+
+        // The entry playing on a track, null when none.
+        public TrackEntry GetCurrent(int trackIndex)
+        {
+            return trackIndex < tracks.Count ? tracks[trackIndex] : null;
+        }
+
+        public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
+        {
+            while (tracks.Count <= trackIndex) tracks.Add(null);
+            TrackEntry entry = new TrackEntry { TrackIndex = trackIndex, Animation = animationName, Loop = loop };
+            tracks[trackIndex] = entry;
+            return entry;
+        }
+
+        // Advances every current entry by delta scaled by the entry's own time scale.
+        public void Update(float delta)
+        {
+            foreach (TrackEntry entry in tracks)
+                if (entry != null) entry.TrackTime += delta * entry.TimeScale;
+        }
+    }
+
+    public class Skeleton
+    {
+        public float Time { get; set; }
+
+        public void Update(float delta)
+        {
+            Time += delta;
+        }
+    }
+}
+
+namespace Spine.Unity
+{
+    // Spine's renderer needs a MeshRenderer, whose material (Spine's tint shader: _Color white, _Black black) it sets up.
+    [RequireComponent(typeof(MeshRenderer))]
+    public class SkeletonRenderer : MonoBehaviour
+    {
+        public Skeleton skeleton;
+
+        public virtual void Awake()
+        {
+            Initialize();
+        }
+
+        public virtual void Initialize()
+        {
+            skeleton = new Skeleton();
+            MeshRenderer meshRenderer = GetComponent<MeshRenderer>();
+            if (meshRenderer.materials.Length == 0)
+            {
+                Material material = new Material();
+                material.SetColor("_Color", Color.white);
+                material.SetColor("_Black", new Color(0f, 0f, 0f, 0f));
+                meshRenderer.materials = new Material[] { material };
+            }
+        }
+    }
+
+    public class SkeletonAnimation : SkeletonRenderer
+    {
+        public Spine.AnimationState state;
+        public float timeScale = 1f;
+
+        public override void Initialize()
+        {
+            base.Initialize();
+            state = new Spine.AnimationState();
+        }
+
+        public virtual void Update()
+        {
+            float delta = Time.deltaTime * timeScale;
+            skeleton.Update(delta);
+            state.Update(delta);
+        }
+    }
+}

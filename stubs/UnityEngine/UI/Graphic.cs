@@ -1,0 +1,32 @@
+// Stand-in for UnityEngine.UI.Graphic, Text and Image: they keep colour, text and sprite; nothing is drawn.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public abstract class Graphic : UIBehaviour
+    {
+        Color m_Color = Color.white;
+
+        public virtual Color color
+        {
+            get { return m_Color; }
+            set { m_Color = value; }
+        }
+    }
+
+    public class Text : Graphic
+    {
+        string m_Text = "";
+
+        public virtual string text
+        {
+            get { return m_Text; }
+            set { m_Text = value ?? ""; }
+        }
+    }
+
+    public class Image : Graphic
+    {
+        public Sprite sprite { get; set; }
+    }
+}

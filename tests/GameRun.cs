@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Runs the game through the host in this process, as a new launch would: a fresh engine, the game's statics back to
+// their first values, the persistent folder of the test, and the log of the run captured.
+public static class GameRun
+{
+    static readonly List<KeyValuePair<FieldInfo, object>> firstStatics = Statics();
+    static readonly TextWriter console = Console.Out;
+    static StringWriter log = new StringWriter();
+
+    public static string DataPath { get; private set; }
+
+    static List<KeyValuePair<FieldInfo, object>> Statics()
+    {
+        return typeof(GlobalVars).Assembly.GetTypes()
+            .Where(t => !t.ContainsGenericParameters)
+            .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            .Where(f => !f.IsLiteral && !f.IsInitOnly)
+            .Select(f => new KeyValuePair<FieldInfo, object>(f, f.GetValue(null)))
+            .ToList();
+    }
+
+    // A first launch in a new persistent folder, or a later launch in the folder of the last one; with no scene,
+    // only the engine and the game's statics start afresh.
+    public static void Launch(string scene = "Splash", bool newFolder = true)
+    {
+        if (newFolder || DataPath == null)
+        {
+            DataPath = Path.Combine(Path.GetTempPath(), "wokrabbit-tests", Guid.NewGuid().ToString("N"));
+        }
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", DataPath);
+        foreach (KeyValuePair<FieldInfo, object> field in firstStatics)
+        {
+            field.Key.SetValue(null, field.Value);
+        }
+        Engine.Reset();
+        log = new StringWriter();
+        Console.SetOut(log);
+        if (scene != null)
+        {
+            Host.Start(scene);
+        }
+    }
+
+    // Runs host commands and returns what they printed, the game's log included.
+    public static string Do(params string[] commands)
+    {
+        int start = log.GetStringBuilder().Length;
+        foreach (string command in commands)
+        {
+            string output = Host.Execute(command);
+            if (!string.IsNullOrEmpty(output))
+            {
+                log.WriteLine(output);
+            }
+        }
+        return log.ToString().Substring(start);
+    }
+
+    public static string Log
+    {
+        get { return log.ToString(); }
+    }
+
+    public static GameObject Find(string path)
+    {
+        GameObject found = Engine.Find(path);
+        Assert.True(found != null, "no object " + path);
+        return found;
+    }
+
+    public static T Get<T>(string path) where T : class
+    {
+        return Find(path).GetComponent<T>();
+    }
+}
