@@ -27,8 +27,10 @@ public static class Host
         UnityEngine.SceneManagement.SceneManager.LoadScene(firstScene);
     }
 
+    // The app closing: PlayerPrefs are written, as Unity does on quit; the data server stops.
     public static void Stop()
     {
+        PlayerPrefs.Save();
         if (server != null)
         {
             server.Dispose();

@@ -1,22 +1,85 @@
 using UnityEngine;
 
-// TODO: common enemy behaviour: freezing, defeat and the coins it gives.
+/// <summary>
+/// Common enemy behaviour: the enemy moves each frame (Move) unless frozen or defeated; a defeat
+/// switches its colliders off so it is met once; it pays between minCoins and maxCoins. A pooled
+/// enemy starts afresh each time it is taken from its pool.
+/// </summary>
+[RequireComponent(typeof(TerrainSequenceTraveler))]
 public abstract class AbstractEnemy : MonoBehaviour
 {
+    public int minCoins = 1;
+    public int maxCoins = 3;
+
+    bool frozen;
+    bool defeated;
+
+    protected TerrainSequenceTraveler Traveler
+    {
+        get { return GetComponent<TerrainSequenceTraveler>(); }
+    }
+
+    public bool IsFrozen
+    {
+        get { return frozen; }
+    }
+
+    public bool IsDefeated
+    {
+        get { return defeated; }
+    }
+
+    protected virtual void OnEnable()
+    {
+        frozen = false;
+        defeated = false;
+        SetCollidersEnabled(true);
+    }
+
+    void Update()
+    {
+        if (!frozen && !defeated)
+        {
+            Move(Time.deltaTime);
+        }
+    }
+
+    protected abstract void Move(float deltaTime);
+
     public virtual void Freeze()
     {
+        frozen = true;
     }
 
     public virtual void Unfreeze()
     {
+        frozen = false;
     }
 
     public virtual void Defeat()
     {
+        defeated = true;
+        SetCollidersEnabled(false);
     }
 
     public virtual int GetRandomCoinsAmount()
     {
-        return 0;
+        return Random.Range(minCoins, maxCoins + 1);
+    }
+
+    void SetCollidersEnabled(bool value)
+    {
+        foreach (Collider2D collider in GetComponentsInChildren<Collider2D>(true))
+        {
+            collider.enabled = value;
+        }
+    }
+
+    /// <summary>
+    /// Moves the enemy along the sequence by the given path offset.
+    /// </summary>
+    protected void MoveBy(PathVector offset)
+    {
+        Traveler.SetPositionInSequence(Traveler.GetPositionInSequence() + offset);
     }
 }

@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The achievement toast: ShowAndHide shows it and hides it again after hideTime seconds of
-/// unscaled time. A new call restarts the wait.
+/// The achievement toast: hidden from the start (its controller has subscribed by then), ShowAndHide
+/// shows it and hides it again after hideTime seconds of unscaled time. A new call restarts the wait.
 /// </summary>
 public class AchievementNotification : MonoBehaviour
 {
@@ -15,6 +15,14 @@ public class AchievementNotification : MonoBehaviour
     public Text descriptionText;
 
     Coroutine hiding;
+
+    void Start()
+    {
+        if (hiding == null)
+        {
+            gameObject.SetActive(false);
+        }
+    }
 
     public void ShowAndHide(float hideTime)
     {

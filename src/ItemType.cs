@@ -13,5 +13,8 @@ public enum ItemType
     PUFast,
     PUFreeze,
     PUInvincible,
-    PURocket
+    PURocket,
+    Coin,
+    HangingSpider,
+    PrairieDog
 }

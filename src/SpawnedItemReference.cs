@@ -1,12 +1,26 @@
-// TODO: handle to a pooled instance; Dump returns it to its pool.
+using UnityEngine;
+
+/// <summary>
+/// Handle to a pooled instance; Dump returns it to its pool.
+/// </summary>
 public class SpawnedItemReference
 {
+    PoolMono pool;
+    GameObject item;
+
+    public SpawnedItemReference(PoolMono pool, GameObject item)
+    {
+        this.pool = pool;
+        this.item = item;
+    }
+
     public TerrainSequenceTraveler Traveler
     {
-        get { return null; }
+        get { return item.GetComponent<TerrainSequenceTraveler>(); }
     }
 
     public void Dump()
     {
+        pool.Dump(item);
     }
 }

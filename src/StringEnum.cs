@@ -24,4 +24,9 @@ public abstract class StringEnum
     protected abstract List<string> GetOptions();
 
     protected abstract Description GetValueDescription();
+
+    public override string ToString()
+    {
+        return value;
+    }
 }

@@ -1,7 +1,11 @@
 using System;
 using UnityEngine;
 
-// TODO: the player root: speed ramp from startSpeed to maxSpeed over maxSpeedTime, collision routing to ItemsModel.
+/// <summary>
+/// The player root: initialises the vehicle, ramps its speed from startSpeed to maxSpeed over
+/// maxSpeedTime of play, and sends each collision of the vehicle to ItemsModel by the other
+/// object's item type.
+/// </summary>
 public class WokRabbit : MonoBehaviour
 {
     public WokJumper wokJumper;
@@ -14,7 +18,99 @@ public class WokRabbit : MonoBehaviour
 
     public event Action<float> OnSpeedChange;
 
+    GameController gameController;
+    float playingTime;
+    float speed;
+
+    public float Speed
+    {
+        get { return speed; }
+    }
+
+    /// <summary>
+    /// The rabbit passes through enemies while the session is not Playing (being defeated, out of
+    /// fuel).
+    /// </summary>
+    public bool Ghosting
+    {
+        get { return gameController.gameSession.CurrentState != GameStateID.Playing; }
+    }
+
     public void Init(GameController gameController)
     {
+        this.gameController = gameController;
+        wokJumper.Init(gameController);
+        wokJumper.OnCollision += WokJumper_OnCollision;
+        gameController.gameSession.OnStateStart += GameSession_OnStateStart;
+    }
+
+    void OnDestroy()
+    {
+        if (gameController == null) return;
+        wokJumper.OnCollision -= WokJumper_OnCollision;
+        gameController.gameSession.OnStateStart -= GameSession_OnStateStart;
+    }
+
+    void GameSession_OnStateStart(GameStateID state, object[] args)
+    {
+        if (state == GameStateID.Ready)
+        {
+            playingTime = 0f;
+        }
+    }
+
+    void Update()
+    {
+        if (gameController != null && gameController.gameSession.CurrentState == GameStateID.Playing)
+        {
+            playingTime += Time.deltaTime;
+            SetSpeed(Mathf.Lerp(startSpeed, maxSpeed, playingTime / maxSpeedTime));
+        }
+    }
+
+    void SetSpeed(float value)
+    {
+        wokJumper.pathKinematics.pathVelocity.tangentValue = value;
+        if (value != speed)
+        {
+            speed = value;
+            if (OnSpeedChange != null) OnSpeedChange(speed);
+        }
+    }
+
+    void WokJumper_OnCollision(Collider2D vehicle, Collider2D other, float angle)
+    {
+        ItemsModel itemsModel = gameController.itemsModel;
+        bool invincibility = gameController.powerUpsModel.CurrentState == PowerUpID.Invincibility;
+
+        switch (itemsModel.itemsDefinitions.GetItemType(other.tag))
+        {
+            case ItemType.Coin:
+                itemsModel.CollideWithCoin(other, angle);
+                break;
+            case ItemType.FitRabbit:
+                itemsModel.CollideWithFitRabbit(other, angle, Ghosting, invincibility);
+                break;
+            case ItemType.Turtle:
+                itemsModel.CollideWithTurtle(other, angle, Ghosting, invincibility);
+                break;
+            case ItemType.Spider:
+                itemsModel.CollideWithSpider(other, angle, Ghosting, invincibility);
+                break;
+            case ItemType.HangingSpider:
+                itemsModel.CollideWithHangingSpider(other, angle, Ghosting, invincibility);
+                break;
+            case ItemType.PrairieDog:
+                itemsModel.CollideWithPrairieDog(other, angle, Ghosting, invincibility);
+                break;
+            case ItemType.SurpriseBox:
+            case ItemType.PUSlow:
+            case ItemType.PUFast:
+            case ItemType.PUFreeze:
+            case ItemType.PUInvincible:
+            case ItemType.PURocket:
+                itemsModel.CollideWithSurpriseBox(other);
+                break;
+        }
     }
 }

@@ -32,6 +32,11 @@ public static class GameRun
     // only the engine and the game's statics start afresh.
     public static void Launch(string scene = "Splash", bool newFolder = true)
     {
+        // The last launch's app closes first, writing its PlayerPrefs as Unity does on quit.
+        if (DataPath != null)
+        {
+            PlayerPrefs.Save();
+        }
         if (newFolder || DataPath == null)
         {
             DataPath = Path.Combine(Path.GetTempPath(), "wokrabbit-tests", Guid.NewGuid().ToString("N"));

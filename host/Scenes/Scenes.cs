@@ -5,6 +5,11 @@ public static partial class Scenes
 {
     public static void Register()
     {
-        Engine.RegisterScene("Splash", () => { });
+        Engine.RegisterScene("Splash", SplashScene.Build);
+        Engine.RegisterScene("Intro", IntroScene.Build);
+        Engine.RegisterScene("Home", HomeScene.Build);
+        Engine.RegisterScene("Sandbox", SandboxScene.Build);
+        Engine.RegisterScene("Empty", SandboxScene.BuildEmpty);
+        Engine.RegisterScene("Game", GameScene.Build);
     }
 }

@@ -110,7 +110,16 @@ namespace UnityEngine
             }
             Type vt = v.GetType();
             if (vt.IsPrimitive || vt.IsEnum || v is string || vt.IsValueType) return true;
-            if (v is Delegate || depth >= MaxDepth) return false;
+            Delegate call = v as Delegate;
+            if (call != null)
+            {
+                Object target = call.Target as Object;
+                Object mapped;
+                if ((object)target == null || !map.TryGetValue(target, out mapped)) return false;
+                result = Delegate.CreateDelegate(vt, mapped, call.Method);
+                return true;
+            }
+            if (depth >= MaxDepth) return false;
             if (vt.IsArray)
             {
                 Array a = (Array)v;

@@ -85,6 +85,6 @@ namespace UnityEngine
 
         public override int GetHashCode() { return instanceId; }
 
-        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+        public override string ToString() { return destroyed ? "null" : name + " (" + GetType().FullName + ")"; }
     }
 }

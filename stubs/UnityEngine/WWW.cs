@@ -1,9 +1,9 @@
-// Stand-in for UnityEngine.WWW: a real HTTP GET (or file read for file:// URLs) on a background task.
+// Stand-in for UnityEngine.WWW: a real HTTP GET (or file read for file:// URLs), done when the WWW is made so that
+// runs are repeatable (the frame loop does not wait on real time).
 // The setting UNITY_HOSTS ("host=ip:port[,host2=ip:port]") redirects requests for a host, like a hosts file.
 using System;
 using System.IO;
 using System.Net.Http;
-using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -22,7 +22,7 @@ namespace UnityEngine
         public WWW(string url)
         {
             this.url = url;
-            Task.Run(() => Fetch(url));
+            Fetch(url);
         }
 
         void Fetch(string address)

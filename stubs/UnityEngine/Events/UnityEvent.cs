@@ -1,11 +1,14 @@
 // Stand-in for UnityEngine.Events.UnityEvent: listeners added in code, invoked in the order added.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
+    [Serializable]
     public class UnityEvent
     {
-        readonly List<UnityAction> listeners = new List<UnityAction>();
+        [SerializeField]
+        List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) { listeners.Add(call); }
         public void RemoveListener(UnityAction call) { listeners.Remove(call); }
@@ -17,9 +20,11 @@ namespace UnityEngine.Events
         }
     }
 
+    [Serializable]
     public class UnityEvent<T0>
     {
-        readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+        [SerializeField]
+        List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
         public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }

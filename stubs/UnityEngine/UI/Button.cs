@@ -6,9 +6,10 @@ namespace UnityEngine.UI
 {
     public class Button : Selectable, IPointerClickHandler
     {
+        [System.Serializable]
         public class ButtonClickedEvent : UnityEvent { }
 
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        [field: SerializeField] public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {

@@ -5,6 +5,7 @@ namespace UnityEngine.UI
 {
     public abstract class Graphic : UIBehaviour
     {
+        [SerializeField]
         Color m_Color = Color.white;
 
         public virtual Color color
@@ -16,6 +17,7 @@ namespace UnityEngine.UI
 
     public class Text : Graphic
     {
+        [SerializeField]
         string m_Text = "";
 
         public virtual string text
@@ -27,6 +29,6 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        public Sprite sprite { get; set; }
+        [field: SerializeField] public Sprite sprite { get; set; }
     }
 }

@@ -5,9 +5,10 @@ namespace UnityEngine.UI
 {
     public class Slider : Selectable
     {
+        [System.Serializable]
         public class SliderEvent : UnityEvent<float> { }
 
-        public SliderEvent onValueChanged { get; set; } = new SliderEvent();
+        [field: SerializeField] public SliderEvent onValueChanged { get; set; } = new SliderEvent();
 
         float m_MinValue = 0f;
         float m_MaxValue = 1f;

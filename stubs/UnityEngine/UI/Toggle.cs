@@ -6,9 +6,10 @@ namespace UnityEngine.UI
 {
     public class Toggle : Selectable, IPointerClickHandler
     {
+        [System.Serializable]
         public class ToggleEvent : UnityEvent<bool> { }
 
-        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+        [field: SerializeField] public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
 
         bool m_IsOn;
 

@@ -1,0 +1,280 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using static SceneKit;
+
+// The AppCanvas of scene "Home" (kept across scenes): one screen per AppSession menu state, each an AppOverlayController
+// with its HiddenUI and its controller, plus the loading screen, the video ad and the achievement toast.
+public static partial class HomeScene
+{
+    static void BuildAppCanvas(ButtonSelectorController selector)
+    {
+        GameObject canvas = Obj("AppCanvas");
+        Add<AppCanvas>(canvas).dontDestroyOnLoad = true;
+        AppSession session = appModel.appSession;
+        // Templates Instantiate copies; the holder stays inactive so they never show themselves.
+        GameObject prefabs = Obj("Prefabs", canvas, false);
+
+        // Settings
+        GameObject settingsScreen = Screen(canvas, "Settings", AppSessionID.Settings);
+        SettingsUIController settings = Add<SettingsUIController>(settingsScreen);
+        settings.titleText = Label(settingsScreen, "Title", "Settings");
+        settings.musicToggle = Toggle(settingsScreen, "MusicToggle", false);
+        settings.musicToggle.onValueChanged.AddListener(settings.MusicToggleChanged);
+        Label(settings.musicToggle.gameObject, "Label", "Music off");
+        settings.soundFXToggle = Toggle(settingsScreen, "SoundToggle", false);
+        settings.soundFXToggle.onValueChanged.AddListener(settings.SoundToggleChanged);
+        Label(settings.soundFXToggle.gameObject, "Label", "Sound off");
+        settings.VersionText = Label(settingsScreen, "VersionText");
+        MenuButton(settingsScreen, "TutorialButton", "Show Tutorial").onClick.AddListener(settings.OnShowTutorialButtonClick);
+        MenuButton(settingsScreen, "CloseButton", "Close", "Back").onClick.AddListener(settings.CloseButtonClick);
+
+        // Store top
+        GameObject storeScreen = Screen(canvas, "Store", AppSessionID.StoreTopMenu);
+        StoreUIController store = Add<StoreUIController>(storeScreen);
+        store.titleText = Label(storeScreen, "Title", "Store");
+        store.coinsText = Label(storeScreen, "CoinsText");
+        store.CoinButton = MenuButton(storeScreen, "CoinsButton", "Coins");
+        store.CoinButton.onClick.AddListener(store.OnCoinsButtonClick);
+        store.SkinButton = MenuButton(storeScreen, "SkinsButton", "Skins");
+        store.SkinButton.onClick.AddListener(store.OnSkinsButtonClick);
+        store.UpgradesButton = MenuButton(storeScreen, "UpgradesButton", "Upgrades");
+        store.UpgradesButton.onClick.AddListener(store.OnUpgradesButtonClick);
+        store.DealButton = MenuButton(storeScreen, "DealsButton", "Deals");
+        store.DealButton.onClick.AddListener(store.OnDealsButtonClick);
+        MenuButton(storeScreen, "CloseButton", "Close", "Back").onClick.AddListener(store.OnCloseButtonClick);
+        selector.CoinStoreButton = store.CoinButton;
+        selector.SkinStoreButton = store.SkinButton;
+        selector.UpgradeStoreButton = store.UpgradesButton;
+        selector.DealButton = store.DealButton;
+
+        // Coins store: one tile a coin pack of the store's list
+        GameObject coinsScreen = Screen(canvas, "CoinsStore", AppSessionID.CoinsMenu);
+        Label(coinsScreen, "Title", "Coins");
+        for (int i = 0; i < appModel.storeModel.coinsItemsModels.Count; i++)
+        {
+            Button tile = Button(coinsScreen, "CoinsItem" + i);
+            CoinsItemUIController item = Add<CoinsItemUIController>(tile.gameObject);
+            item.CoinsIndex = i;
+            item.coinsText = Label(tile.gameObject, "CoinsText");
+            item.priceText = Label(tile.gameObject, "PriceText");
+            item.percentOffText = Label(tile.gameObject, "PercentOffText");
+            CoinsItemModel model = appModel.storeModel.coinsItemsModels[i];
+            if (model.videoAd)
+            {
+                tile.onClick.AddListener(() => session.OpenVideoAd(model));
+            }
+            else
+            {
+                tile.onClick.AddListener(item.OnClick);
+            }
+            if (i == 0)
+            {
+                selector.CoinsButton = tile;
+            }
+        }
+        MenuButton(coinsScreen, "CloseButton", "Close", "Back").onClick.AddListener(session.CloseCoinsStore);
+
+        // Skins store: one tile a skin
+        GameObject skinsScreen = Screen(canvas, "SkinsStore", AppSessionID.SkinsMenu);
+        SkinsMenuController skins = Add<SkinsMenuController>(skinsScreen);
+        skins.titleText = Label(skinsScreen, "Title", "Skins");
+        skins.coinsText = Label(skinsScreen, "CoinsText");
+        skins.CloseButton = MenuButton(skinsScreen, "CloseButton", "Close", "Back");
+        skins.CloseButton.onClick.AddListener(skins.OnCloseButtonClick);
+        skins.ScrollView = Add<ScrollRect>(Obj("ScrollView", skinsScreen));
+        GameObject skinsContent = new GameObject("Content", typeof(RectTransform));
+        skinsContent.transform.SetParent(skins.ScrollView.transform, false);
+        skins.ScrollView.content = skinsContent.GetComponent<RectTransform>();
+        for (int i = 0; i < appModel.storeModel.storeSkinModels.Count; i++)
+        {
+            Button tile = Button(skinsContent, "Skin" + i);
+            SkinUIController skin = Add<SkinUIController>(tile.gameObject);
+            skin.ID = i;
+            skin.nameText = Label(tile.gameObject, "NameText");
+            skin.descriptionText = Label(tile.gameObject, "DescriptionText");
+            skin.coinImage = Add<Image>(Obj("CoinImage", tile.gameObject));
+            skin.priceText = Label(tile.gameObject, "PriceText");
+            skin.checkText = Label(tile.gameObject, "CheckText", "Selected");
+            skin.selectText = Label(tile.gameObject, "SelectText", "Select");
+            tile.onClick.AddListener(skin.OnClick);
+            if (i == 0)
+            {
+                skins.FirstSkinButton = tile;
+            }
+        }
+
+        // Upgrades store: the permanent power-ups bought in the store
+        GameObject upgradesScreen = Screen(canvas, "UpgradesStore", AppSessionID.UpgradesMenu);
+        UpgradesMenuController upgrades = Add<UpgradesMenuController>(upgradesScreen);
+        upgrades.titleText = Label(upgradesScreen, "Title", "Upgrades");
+        upgrades.coinsText = Label(upgradesScreen, "CoinsText");
+        upgrades.UpgradeStoreButton = PermanentItem(upgradesScreen, "CoinsDoublerItem", "PermanentCoinsDoubler");
+        MenuButton(upgradesScreen, "CloseButton", "Close", "Back").onClick.AddListener(upgrades.OnCloseButtonClick);
+
+        // Deals store
+        GameObject dealsScreen = Screen(canvas, "DealsStore", AppSessionID.DealsMenu);
+        Label(dealsScreen, "Title", "Deals");
+        MenuButton(dealsScreen, "CloseButton", "Close", "Back").onClick.AddListener(session.CloseDealsStore);
+
+        // Achievements: the list is built from the AchievementUIController prefab when the screen opens
+        GameObject achievementsScreen = Screen(canvas, "Achievements", AppSessionID.Achievements);
+        AchievementsUIController achievements = Add<AchievementsUIController>(achievementsScreen);
+        Label(achievementsScreen, "Title", "Achievements");
+        achievements.CloseButton = MenuButton(achievementsScreen, "CloseButton", "Close", "Back");
+        achievements.CloseButton.onClick.AddListener(achievements.OnCloseButtonClick);
+        achievements.ScrollView = Add<ScrollRect>(Obj("ScrollView", achievementsScreen));
+        achievements.ScrollViewContent = new GameObject("Content", typeof(RectTransform));
+        achievements.ScrollViewContent.transform.SetParent(achievements.ScrollView.transform, false);
+        achievements.ScrollView.content = achievements.ScrollViewContent.GetComponent<RectTransform>();
+        achievements.AchievementPrefab = AchievementPrefab(prefabs);
+        GameObject trophy = Obj("EarnedTrophy", achievementsScreen);
+        EarnedTrophyUI trophyUI = Add<EarnedTrophyUI>(trophy);
+        trophyUI.levelText = Label(trophy, "LevelText");
+        trophyUI.rewardText = Label(trophy, "RewardText");
+        trophyUI.descriptionText = Label(trophy, "DescriptionText");
+        achievements.EarnedTrophyUI = trophy;
+        achievements.TrophyOkButton = MenuButton(trophy, "OkButton", "OK");
+        achievements.TrophyOkButton.onClick.AddListener(achievements.CloseTrophy);
+
+        // More games: the banners of the game data
+        GameObject moreGamesScreen = Screen(canvas, "MoreGames", AppSessionID.MoreGames);
+        MoreGamesUIController moreGames = Add<MoreGamesUIController>(moreGamesScreen);
+        Label(moreGamesScreen, "Title", "More Games");
+        moreGames.BannerObjects = new List<GameObject>();
+        moreGames.banners = new Image[3];
+        for (int i = 0; i < 3; i++)
+        {
+            int index = i;
+            Button banner = Button(moreGamesScreen, "Banner" + i);
+            banner.gameObject.SetActive(false);
+            Label(banner.gameObject, "Label", "Banner " + (i + 1));
+            banner.onClick.AddListener(() => moreGames.OnBannerClick(index));
+            moreGames.BannerObjects.Add(banner.gameObject);
+            moreGames.banners[i] = Add<Image>(banner.gameObject);
+        }
+        MenuButton(moreGamesScreen, "CloseButton", "Close", "Back").onClick.AddListener(moreGames.CloseButtonClick);
+
+        // Promo
+        GameObject promoScreen = Screen(canvas, "Promo", AppSessionID.Promo);
+        PromoController promo = Add<PromoController>(promoScreen);
+        promo.PromoImage = Add<Image>(Obj("PromoImage", promoScreen));
+        promo.PromoButton = Button(promoScreen, "PromoButton");
+        promo.PromoButton.gameObject.AddComponent<RectTransform>();
+        promo.PromoButtonText = Label(promo.PromoButton.gameObject, "Label");
+        promo.PromoButton.onClick.AddListener(promo.OnPromoButtonClicked);
+        MenuButton(promoScreen, "CloseButton", "Close", "Back").onClick.AddListener(promo.OnPromoClose);
+
+        // Not enough coins
+        GameObject coinsRequestScreen = Screen(canvas, "CoinsRequest", AppSessionID.CoinsRequest);
+        MoreCoinsUIController moreCoins = Add<MoreCoinsUIController>(coinsRequestScreen);
+        Label(coinsRequestScreen, "Title", "Not enough coins");
+        moreCoins.BuyCoins = MenuButton(coinsRequestScreen, "BuyCoinsButton", "Get Coins");
+        moreCoins.BuyCoins.onClick.AddListener(moreCoins.OnOKButtonClick);
+        MenuButton(coinsRequestScreen, "CancelButton", "Cancel", "Back").onClick.AddListener(moreCoins.OnCancelButtonClick);
+
+        // No lives: recharge with coins or unlock the game
+        GameObject unlockScreen = Screen(canvas, "UnlockRequest", AppSessionID.RequestingUnlock);
+        Label(unlockScreen, "Title", "Out of lives");
+        Button recharge = Button(unlockScreen, "RechargeItem");
+        ConsumablePowerUpUI rechargeUI = Add<ConsumablePowerUpUI>(recharge.gameObject);
+        rechargeUI.id = "Recharge";
+        rechargeUI.nameText = Label(recharge.gameObject, "NameText");
+        rechargeUI.availableText = Label(recharge.gameObject, "AvailableText");
+        rechargeUI.descriptionText = Label(recharge.gameObject, "DescriptionText");
+        rechargeUI.coinImage = Add<Image>(Obj("CoinImage", recharge.gameObject));
+        rechargeUI.priceText = Label(recharge.gameObject, "PriceText");
+        rechargeUI.checkText = Label(Obj("Check", recharge.gameObject, false), "CheckText", "Unlimited");
+        recharge.onClick.AddListener(rechargeUI.OnClick);
+        selector.RechargeButton = recharge;
+        PermanentItem(unlockScreen, "UnlockItem", "Unlock");
+        MenuButton(unlockScreen, "CloseButton", "Close", "Back").onClick.AddListener(session.CloseLivesMenu);
+
+        // Purchase responses (nothing in the game's code writes their message; each OK closes back)
+        Response(canvas, "IAPResponse", session.CloseIAP_Response, AppSessionID.IAPResponse, AppSessionID.PromoResponse);
+        Response(canvas, "DealResponse", session.CloseDealPurchaseResponse, AppSessionID.DealPurchaseResponse);
+        Response(canvas, "PermanentResponse", () => session.ClosePermanentPurchaseResponse(false), AppSessionID.PermanentPurchaseResponse);
+        Response(canvas, "VideoAdResponse", session.CloseVideoAdResponse, AppSessionID.VideoAdResponse);
+
+        // Video ad (AdsModel on AppModel opens it on the VideoAd state)
+        GameObject videoAd = Obj("VideoAd", canvas, false);
+        GameObject adsObject = Obj("AdsModel", appModel.gameObject);
+        AdsModel ads = Add<AdsModel>(adsObject);
+        ads.videoAd = videoAd;
+        Add<AdsModelController>(adsObject).appSession = session;
+        MenuButton(videoAd, "CloseButton", "Close", "Back").onClick.AddListener(ads.CloseVideo);
+
+        // Loading screen of the SceneLoader
+        GameObject loading = Obj("Loading", canvas);
+        LoadingUIController loadingUI = Add<LoadingUIController>(loading);
+        loadingUI.loadingText = Label(loading, "LoadingText", "Loading...");
+
+        // Achievement toast
+        GameObject toast = Obj("AchievementToast", canvas);
+        AchievementNotification notification = Add<AchievementNotification>(toast);
+        notification.Icon = Add<Image>(Obj("Icon", toast)).gameObject;
+        notification.CheckMark = Obj("CheckMark", toast);
+        notification.descriptionText = Label(toast, "DescriptionText");
+        Add<AchievementNotificationController>(toast).NotificationSprites = Sprites(3);
+    }
+
+    // A menu screen: shown while the AppSession is in one of its states.
+    static GameObject Screen(GameObject canvas, string name, params AppSessionID[] states)
+    {
+        GameObject screen = Obj(name, canvas);
+        Add<AppOverlayController>(screen).targetStates = new List<AppSessionID>(states);
+        return screen;
+    }
+
+    static void Response(GameObject canvas, string name, UnityEngine.Events.UnityAction close, params AppSessionID[] states)
+    {
+        GameObject screen = Screen(canvas, name, states);
+        Label(screen, "Title", "Purchase");
+        MenuButton(screen, "OkButton", "OK").onClick.AddListener(close);
+    }
+
+    static Button PermanentItem(GameObject parent, string name, string id)
+    {
+        Button tile = Button(parent, name);
+        PermanentPowerUpUIController item = Add<PermanentPowerUpUIController>(tile.gameObject);
+        item.id = id;
+        item.nameText = Label(tile.gameObject, "NameText");
+        item.descriptionText = Label(tile.gameObject, "DescriptionText");
+        item.coinImage = Add<Image>(Obj("CoinImage", tile.gameObject));
+        item.priceText = Label(tile.gameObject, "PriceText");
+        item.checkText = Label(tile.gameObject, "CheckText", "Purchased");
+        tile.onClick.AddListener(item.OnClick);
+        return tile;
+    }
+
+    static GameObject AchievementPrefab(GameObject parent)
+    {
+        GameObject prefab = new GameObject("Achievement", typeof(RectTransform));
+        prefab.transform.SetParent(parent.transform, false);
+        prefab.GetComponent<RectTransform>().sizeDelta = new Vector2(300, 400);
+        Add<Button>(prefab);
+        AchievementUIController item = Add<AchievementUIController>(prefab);
+        item.nameText = Label(prefab, "NameText");
+        item.descriptionText = Label(prefab, "DescriptionText");
+        item.checkText = Label(prefab, "CheckText", "Done");
+        item.rewardText = Label(prefab, "RewardText");
+        item.RewardImage = Add<Image>(Obj("RewardImage", prefab)).gameObject;
+        item.CollectImage = Add<Image>(Obj("CollectImage", prefab)).gameObject;
+        item.OneRunImage = Add<Image>(Obj("OneRunImage", prefab)).gameObject;
+        item.TotalGlobeImage = Add<Image>(Obj("TotalGlobeImage", prefab)).gameObject;
+        item.CheckImage = Add<Image>(Obj("CheckImage", prefab)).gameObject;
+        item.Icon = Add<Image>(Obj("Icon", prefab));
+        item.AchievementIcons = Sprites(12);
+        return prefab;
+    }
+
+    static Sprite[] Sprites(int count)
+    {
+        Sprite[] sprites = new Sprite[count];
+        for (int i = 0; i < count; i++)
+        {
+            sprites[i] = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
+        }
+        return sprites;
+    }
+}
