@@ -17,6 +17,8 @@ public class AppSession : MonoStateMachine<AppSessionID, AppSessionState>
 
     private StoreModel.PromoPurchaseResponse? promoResponse;
 
+    private AppSessionID permanentPurchaseOrigin;
+
     public void OpenSettings()
     {
         GoogleAnalyticsController.reportSettingsScreen();
@@ -213,6 +215,7 @@ public class AppSession : MonoStateMachine<AppSessionID, AppSessionState>
 
     public void OpenPermanentPurchaseResponse(StoreModel.PermanentPurchaseResponse permanentPurchaseResponse)
     {
+        permanentPurchaseOrigin = CurrentState;
         SetState(AppSessionID.PermanentPurchaseResponse, permanentPurchaseResponse);
     }
 
@@ -224,8 +227,8 @@ public class AppSession : MonoStateMachine<AppSessionID, AppSessionState>
         }
         else
         {
-            SetState(AppSessionID.RequestingUnlock);
-
+            // Back to the screen the purchase was made from (the unlock request or the upgrades store).
+            SetState(permanentPurchaseOrigin);
         }
     }
 

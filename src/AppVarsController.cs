@@ -12,6 +12,7 @@ public class AppVarsController : MonoBehaviour
 {
 	#region Inspector
 	public StoreModel storeModel;
+	public AdsModel adsModel;
 	#endregion
 
 	#region Fields
@@ -37,6 +38,7 @@ public class AppVarsController : MonoBehaviour
 		storeModel.OnPurchasePromoResponse += StoreModel_OnPurchasePromoResponse;
 
 		appVars.OnDepositCoins += AppVars_OnDepositCoins;
+		adsModel.OnCloseVideo += AdsModel_OnCloseVideo;
 
 		SceneManager.sceneLoaded += SceneManager_sceneLoaded;
 		SceneManager.sceneUnloaded += SceneManager_sceneUnloaded;
@@ -53,6 +55,7 @@ public class AppVarsController : MonoBehaviour
 		storeModel.OnPurchasePromoResponse -= StoreModel_OnPurchasePromoResponse;
 
 		appVars.OnDepositCoins -= AppVars_OnDepositCoins;
+		adsModel.OnCloseVideo -= AdsModel_OnCloseVideo;
 
 		SceneManager.sceneLoaded -= SceneManager_sceneLoaded;
 		SceneManager.sceneUnloaded -= SceneManager_sceneUnloaded;

@@ -120,7 +120,7 @@ public class PromoController : MonoBehaviour {
     void ClaimFreeCoins()
     {
         GlobalVars.Instance.Promo.PromoClaimed = true;
-        appModel.appVars.BankCoins += GlobalVars.Instance.Promo.PromoAmount;
+        appModel.appVars.DepositCoins(GlobalVars.Instance.Promo.PromoAmount);
         GlobalVars.Instance.SaveData();
         OnPromoClose();
 

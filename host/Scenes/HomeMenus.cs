@@ -112,9 +112,11 @@ public static partial class HomeScene
         upgrades.UpgradeStoreButton = PermanentItem(upgradesScreen, "CoinsDoublerItem", "PermanentCoinsDoubler");
         MenuButton(upgradesScreen, "CloseButton", "Close", "Back").onClick.AddListener(upgrades.OnCloseButtonClick);
 
-        // Deals store
+        // Deals store: the buy button purchases the selected deal
         GameObject dealsScreen = Screen(canvas, "DealsStore", AppSessionID.DealsMenu);
         Label(dealsScreen, "Title", "Deals");
+        DealsModel deals = appModel.dealsModel;
+        MenuButton(dealsScreen, "BuyButton", "Buy").onClick.AddListener(() => deals.PurchaseDeal(deals.GetDeal(GlobalVars.Instance.DealsSelection).sku));
         MenuButton(dealsScreen, "CloseButton", "Close", "Back").onClick.AddListener(session.CloseDealsStore);
 
         // Achievements: the list is built from the AchievementUIController prefab when the screen opens
@@ -190,19 +192,24 @@ public static partial class HomeScene
         PermanentItem(unlockScreen, "UnlockItem", "Unlock");
         MenuButton(unlockScreen, "CloseButton", "Close", "Back").onClick.AddListener(session.CloseLivesMenu);
 
-        // Purchase responses (nothing in the game's code writes their message; each OK closes back)
+        // Purchase responses (no controller in the game's code writes their message; each OK closes back)
         Response(canvas, "IAPResponse", session.CloseIAP_Response, AppSessionID.IAPResponse, AppSessionID.PromoResponse);
         Response(canvas, "DealResponse", session.CloseDealPurchaseResponse, AppSessionID.DealPurchaseResponse);
         Response(canvas, "PermanentResponse", () => session.ClosePermanentPurchaseResponse(false), AppSessionID.PermanentPurchaseResponse);
         Response(canvas, "VideoAdResponse", session.CloseVideoAdResponse, AppSessionID.VideoAdResponse);
 
-        // Video ad (AdsModel on AppModel opens it on the VideoAd state)
+        // Video ad (AdsModel on AppModel opens it on the VideoAd state); the ad ending credits the pack (AppVarsController)
+        // and shows its response
         GameObject videoAd = Obj("VideoAd", canvas, false);
         GameObject adsObject = Obj("AdsModel", appModel.gameObject);
         AdsModel ads = Add<AdsModel>(adsObject);
         ads.videoAd = videoAd;
         Add<AdsModelController>(adsObject).appSession = session;
-        MenuButton(videoAd, "CloseButton", "Close", "Back").onClick.AddListener(ads.CloseVideo);
+        appModel.appVars.GetComponent<AppVarsController>().adsModel = ads;
+        Button closeVideo = MenuButton(videoAd, "CloseButton", "Close", "Back");
+        closeVideo.onClick.AddListener(ads.CloseVideo);
+        CoinsItemModel videoPack = appModel.storeModel.coinsItemsModels.Find(m => m.videoAd);
+        closeVideo.onClick.AddListener(() => session.OpenVideoAdResponse(videoPack));
 
         // Loading screen of the SceneLoader
         GameObject loading = Obj("Loading", canvas);

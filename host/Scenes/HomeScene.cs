@@ -218,6 +218,11 @@ public static partial class HomeScene
         badge.CollectTextAndArrow = Obj("CollectArrow", achievements.gameObject, false);
         Label(badge.CollectTextAndArrow, "Text", "Collect!");
 
+        Button promo = MenuButton(menu, "PromoButton", "Promo");
+        promo.onClick.AddListener(() => AppModel.Get().appSession.OpenPromo());
+        promo.onClick.AddListener(backButton.SetStandBy);
+        promo.onClick.AddListener(backButton.SetPrevMainMenu);
+
         Button moreGames = MenuButton(menu, "MoreGamesButton", "More Games");
         moreGames.onClick.AddListener(() => AppModel.Get().appSession.OpenMoreGames());
         moreGames.onClick.AddListener(backButton.SetMoreGames);
