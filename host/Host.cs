@@ -140,16 +140,21 @@ public static class Host
         Component component = Component(target, member.Substring(0, dot));
         string name = member.Substring(dot + 1);
         MethodInfo method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-            .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length);
+            .FirstOrDefault(m => m.Name == name && (m.GetParameters().Length == args.Length || (m.GetParameters().Length == args.Length + 1
+                && m.GetParameters().Last().IsDefined(typeof(ParamArrayAttribute), false))));
         if (method == null)
         {
             throw new ArgumentException(component.GetType().Name + " has no method " + name + " with " + args.Length + " arguments");
         }
         ParameterInfo[] parameters = method.GetParameters();
-        object[] values = new object[args.Length];
+        object[] values = new object[parameters.Length];
         for (int i = 0; i < args.Length; i++)
         {
             values[i] = Convert(args[i], parameters[i].ParameterType);
+        }
+        if (parameters.Length > args.Length)
+        {
+            values[args.Length] = Array.CreateInstance(parameters[args.Length].ParameterType.GetElementType(), 0);
         }
         return method.Invoke(component, values);
     }
@@ -159,6 +164,10 @@ public static class Host
         if (type.IsEnum)
         {
             return Enum.Parse(type, text);
+        }
+        if (typeof(Component).IsAssignableFrom(type))
+        {
+            return Object(text).GetComponent(type);
         }
         if (typeof(UnityEngine.Object).IsAssignableFrom(type))
         {

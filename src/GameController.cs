@@ -44,6 +44,7 @@ public class GameController:MonoSingleton<GameController>
         // Subscribed after the coroutine is started, but the coroutine waits a frame, so the
         // handler is in place before any state is set.
         gameSession.OnStateStart += GameSession_OnStateStart;
+        playerInput.OnPauseResume += PlayerInput_OnPauseResume;
     }
  
     protected override void OnDestroy()
@@ -65,11 +66,23 @@ public class GameController:MonoSingleton<GameController>
 		// A second frame passes before the session starts, so the rabbit is initialised first.
 		yield return null;
 		// Runs the intro tutorial only while it has not been completed; otherwise the session goes
-		// straight to Ready.
-		gameSession.StartSession( MonoSingleton<AppModel>.Get().ftue.introComplete == false );		
+		// straight to Ready, or first offers a coins doubler when the player has one.
+		AppModel appModel = MonoSingleton<AppModel>.Get();
+		if (appModel.ftue.introComplete && appModel.storeModel.GetConsumablePowerUp("CoinsDoubler").AvailableQuantity > 0)
+			gameSession.SetState(GameStateID.PromptingStartPowerUp);
+		else
+			gameSession.StartSession( appModel.ftue.introComplete == false );
 	}
 
 //  Event Handling
+    // The pause key and the pause button pause while playing and resume while paused.
+    void PlayerInput_OnPauseResume(){
+        if (gameSession.CurrentState == GameStateID.Playing)
+            gameSession.Pause();
+        else if (gameSession.CurrentState == GameStateID.Paused)
+            gameSession.Resume();
+    }
+
     void GameSession_OnStateStart( GameStateID state, object[] args ){
 				switch(state){
 					// Ready moves straight on to Playing, so it lasts only one transition.

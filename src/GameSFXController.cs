@@ -44,6 +44,7 @@ public class GameSFXController : MonoBehaviour {
             gameModel.itemsModel.OnHitSurpriseBox += ItemsModel_OnHitSurpriseBox;
             gameModel.powerUpsModel.OnStateStart += PowerUpsModel_OnStateStart;
             gameModel.powerUpsModel.OnStateStop += PowerUpsModel_OnStateStop;
+            gameModel.wokRabbit.OnContinue += WokRabbitModel_OnContinue;
 
             appModel.achievementsModel.OnAchieve += AchievementsModel_OnAchieve;
             appModel.achievementsModel.OnStartPopup += AchievementsModel_OnStartPopup;
@@ -74,6 +75,7 @@ public class GameSFXController : MonoBehaviour {
         gameModel.itemsModel.OnHitSurpriseBox -= ItemsModel_OnHitSurpriseBox;
         gameModel.powerUpsModel.OnStateStart -= PowerUpsModel_OnStateStart;
         gameModel.powerUpsModel.OnStateStop -= PowerUpsModel_OnStateStop;
+        gameModel.wokRabbit.OnContinue -= WokRabbitModel_OnContinue;
 
         appModel.achievementsModel.OnAchieve -= AchievementsModel_OnAchieve;
         appModel.achievementsModel.OnStartPopup -= AchievementsModel_OnStartPopup;

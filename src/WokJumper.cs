@@ -730,6 +730,7 @@ public class WokJumper : AbstractVehicle
         else if (id == PowerUpID.EnemiesFreezer)
         {
             FreezingEnabled = true;
+            gameController.itemsModel.FreezeEnemies();
         }
         else if (id == PowerUpID.Invincibility)
         {
@@ -757,6 +758,7 @@ public class WokJumper : AbstractVehicle
         else if (id == PowerUpID.EnemiesFreezer)
         {
             FreezingEnabled = false;
+            gameController.itemsModel.UnfreezeEnemies();
         }
         else if (id == PowerUpID.Invincibility)
         {

@@ -4,11 +4,15 @@ using UnityEngine;
 /// <summary>
 /// The player root: initialises the vehicle, ramps its speed from startSpeed to maxSpeed over
 /// maxSpeedTime of play, and sends each collision of the vehicle to ItemsModel by the other
-/// object's item type.
+/// object's item type. A side hit defeats it; once it lies on the ground the session offers a
+/// continue while one is allowed, else the run is lost.
 /// </summary>
 public class WokRabbit : MonoBehaviour
 {
     public WokJumper wokJumper;
+
+    // Other vehicles riding the same session (the Vehicles scene), initialised with the rabbit's.
+    public AbstractVehicle[] vehicles = new AbstractVehicle[0];
 
     public float startSpeed;
 
@@ -17,6 +21,8 @@ public class WokRabbit : MonoBehaviour
     public float maxSpeedTime;
 
     public event Action<float> OnSpeedChange;
+
+    public event Action OnContinue;
 
     GameController gameController;
     float playingTime;
@@ -40,8 +46,37 @@ public class WokRabbit : MonoBehaviour
     {
         this.gameController = gameController;
         wokJumper.Init(gameController);
+        foreach (AbstractVehicle vehicle in vehicles) vehicle.Init(gameController);
         wokJumper.OnCollision += WokJumper_OnCollision;
         gameController.gameSession.OnStateStart += GameSession_OnStateStart;
+        wokJumper.OnHitGround += WokJumper_OnHitGround;
+        gameController.itemsModel.OnHitFitRabbit += ItemsModel_OnHitEnemy;
+        gameController.itemsModel.OnHitTurtle += ItemsModel_OnHitEnemy;
+        gameController.itemsModel.OnHitSpider += ItemsModel_OnHitEnemy;
+        gameController.itemsModel.OnHitHangingSpider += ItemsModel_OnHitEnemy;
+        gameController.itemsModel.OnHitPrairieDog += ItemsModel_OnHitEnemy;
+    }
+
+    /// <summary>
+    /// A paid continue: the rabbit rides on from where it fell (the session resumes play).
+    /// </summary>
+    public void Continue()
+    {
+        if (OnContinue != null) OnContinue();
+        gameController.gameSession.Resume();
+    }
+
+    void ItemsModel_OnHitEnemy(GameObject enemy)
+    {
+        gameController.gameSession.Defeat(gameController.gameVars);
+    }
+
+    void WokJumper_OnHitGround()
+    {
+        if (gameController.gameVars.CanContinue())
+            gameController.gameSession.PromptContinue();
+        else
+            gameController.gameSession.Lose(gameController.gameVars);
     }
 
     void OnDestroy()
@@ -49,6 +84,7 @@ public class WokRabbit : MonoBehaviour
         if (gameController == null) return;
         wokJumper.OnCollision -= WokJumper_OnCollision;
         gameController.gameSession.OnStateStart -= GameSession_OnStateStart;
+        wokJumper.OnHitGround -= WokJumper_OnHitGround;
     }
 
     void GameSession_OnStateStart(GameStateID state, object[] args)

@@ -18,10 +18,14 @@ public static class GameRun
 
     public static string DataPath { get; private set; }
 
+    // The statics of the game's types, those of closed generic bases such as MonoMultiton<SFXManager> included.
     static List<KeyValuePair<FieldInfo, object>> Statics()
     {
-        return typeof(GlobalVars).Assembly.GetTypes()
-            .Where(t => !t.ContainsGenericParameters)
+        Assembly game = typeof(GlobalVars).Assembly;
+        return game.GetTypes()
+            .SelectMany(t => new[] { t, t.BaseType, t.BaseType == null ? null : t.BaseType.BaseType })
+            .Where(t => t != null && t.Assembly == game && !t.ContainsGenericParameters)
+            .Distinct()
             .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             .Where(f => !f.IsLiteral && !f.IsInitOnly)
             .Select(f => new KeyValuePair<FieldInfo, object>(f, f.GetValue(null)))
@@ -44,7 +48,9 @@ public static class GameRun
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", DataPath);
         foreach (KeyValuePair<FieldInfo, object> field in firstStatics)
         {
-            field.Key.SetValue(null, field.Value);
+            // A collection (a registry) starts empty again.
+            bool registry = field.Value is System.Collections.ICollection && !(field.Value is Array);
+            field.Key.SetValue(null, registry ? Activator.CreateInstance(field.Value.GetType()) : field.Value);
         }
         Engine.Reset();
         log = new StringWriter();

@@ -62,6 +62,9 @@ public class GameTests
         GameRun.Do("release", "wait 1.5");
         Assert.True(rabbit.IsGrounded);
 
+        // Invincible, the ride is not ended by a side hit.
+        game.powerUpsModel.GetState(PowerUpID.Invincibility).SetDuration(60f);
+        game.powerUpsModel.SetInvincibility();
         GameRun.Do("wait 30");
         Assert.True(game.gameVars.Distance > distance + 500f);
         Assert.True(game.wokRabbit.Speed > speed && game.wokRabbit.Speed < game.wokRabbit.maxSpeed);

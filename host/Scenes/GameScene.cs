@@ -5,7 +5,7 @@ using static SceneKit;
 
 // Scene "Game": one run. The controllers and models (GameController, GameSession, PlayerInput, GameVars, PowerUpsModel),
 // the rabbit, the camera, the in-game controllers, the terrain (GameTerrain.cs) and the items (GameItems.cs).
-// The run's screens and sounds come with the run flow.
+// The run's screens and sounds are in GameScreens.cs.
 public static partial class GameScene
 {
     public static void Build()
@@ -23,6 +23,7 @@ public static partial class GameScene
 
         GameObject varsObject = Obj("GameVars", controllerObject);
         game.gameVars = Add<GameVars>(varsObject);
+        game.gameVars.AchievementsThisRun = new List<AchievementNewModel>();
         Add<GameVars_WokRabbitObserver>(varsObject).wokRabbit = game.wokRabbit;
         Add<GameVarsController>(varsObject).gameController = game;
         Add<GameAppVarsController>(varsObject).gameModel = game;
@@ -32,27 +33,31 @@ public static partial class GameScene
 
         BuildCamera(game);
         BuildCoinsExplosion(game);
+        BuildScreens(game);
+        BuildSounds(game);
 
         SegmentDebugText debugText = Add<SegmentDebugText>(Obj("SegmentDebugText"));
         Add<Text>(debugText.gameObject);
         debugText.gameModel = game;
         debugText.mainTraveler = game.wokRabbit.wokJumper.terrainSequenceTraveler;
+        GameDebugMenu.Build(game);
     }
 
-    // A state per GameStateID. The first listed starts when the session wakes: the start-of-run prompt, which the
-    // controller leaves for FTUE or Ready. Tutorial, resume, defeat, continue and out-of-fuel states end by themselves.
+    // A state per GameStateID. The first listed starts when the session wakes, before anything watches it: Paused,
+    // which GameController leaves for FTUE, the start power-up offer or Ready. Tutorial, offers, resume and
+    // out-of-fuel states end by themselves; a defeat ends when the rabbit lies on the ground.
     static GameSession Session(GameObject obj)
     {
         GameSession session = Add<GameSession>(obj);
         Set(session, "states", new List<GameState>
         {
-            State(obj, GameStateID.PromptingStartPowerUp),
+            State(obj, GameStateID.Paused),
+            State(obj, GameStateID.PromptingStartPowerUp, GameStateID.Ready, 5f, UpdateMode.Unscaled),
             State(obj, GameStateID.FTUE, GameStateID.Ready, 3f, UpdateMode.Unscaled),
             State(obj, GameStateID.Ready),
             State(obj, GameStateID.Playing),
-            State(obj, GameStateID.Paused),
             State(obj, GameStateID.Resuming, GameStateID.Playing, 1f, UpdateMode.Unscaled),
-            State(obj, GameStateID.BeingDefeated, GameStateID.Lost, 2f, UpdateMode.Normal),
+            State(obj, GameStateID.BeingDefeated),
             State(obj, GameStateID.PromptingContinue, GameStateID.Lost, 5f, UpdateMode.Unscaled),
             State(obj, GameStateID.OutOfFuel, GameStateID.Lost, 2f, UpdateMode.Normal),
             State(obj, GameStateID.Lost),

@@ -11,5 +11,6 @@ public static partial class Scenes
         Engine.RegisterScene("Sandbox", SandboxScene.Build);
         Engine.RegisterScene("Empty", SandboxScene.BuildEmpty);
         Engine.RegisterScene("Game", GameScene.Build);
+        Engine.RegisterScene("Vehicles", VehiclesScene.Build);
     }
 }

@@ -81,7 +81,7 @@ namespace UnityEngine
             return c;
         }
 
-        internal Component GetComponent(Type type)
+        public Component GetComponent(Type type)
         {
             foreach (Component c in components)
                 if (type.IsInstanceOfType(c)) return c;

@@ -1,0 +1,129 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The run's flow through the Game scene's screens: tutorial, start power-up offer, pause, defeat, continue, results
+// and power-ups.
+public class RunFlowTests
+{
+    static GameController Play(bool newFolder = true)
+    {
+        GameRun.Launch("Splash", newFolder);
+        GameRun.Do("wait 20", "click MainMenu/PlayButton", "wait 5");
+        return GameRun.Get<GameController>("GameController");
+    }
+
+    // An item of the group beside the rabbit, as GameTests places them.
+    static void Place(string group, GameController game, float along, float height, int pool = 0)
+    {
+        TerrainSequenceTraveler item = ItemsSource.Get().GetPoolsGroup(group).pools[pool].Get().GetComponent<TerrainSequenceTraveler>();
+        PathVector rabbit = game.wokRabbit.wokJumper.terrainSequenceTraveler.GetPositionInSequence();
+        item.SetPositionInSequence(new PathVector(rabbit.tangentValue + along, rabbit.normalValue + height));
+    }
+
+    static bool Shown(string path)
+    {
+        return GameRun.Find(path).activeInHierarchy;
+    }
+
+    [Fact]
+    public void AHitOffersAContinueThatCoinsBuyAndWithoutContinuesTheRunIsLostAndItsResultsShown()
+    {
+        GameController game = Play();
+        AppVars appVars = AppModel.Get().appVars;
+        appVars.BankCoins = 50;
+        Place("PrairieDog", game, 2f, 0f);
+        GameRun.Do("wait 0.1");
+        Assert.Equal(GameStateID.BeingDefeated, game.gameSession.CurrentState);
+        GameRun.Do("wait 2");
+        Assert.Equal(GameStateID.PromptingContinue, game.gameSession.CurrentState);
+        Assert.Equal("100", GameRun.Get<Text>("GameCanvas/ContinueScreen/PriceText").text);
+
+        // Too few coins: the coins request opens and the offer waits until it closes.
+        GameRun.Do("click GameCanvas/ContinueScreen/ContinueButton", "wait 6");
+        Assert.Equal(AppSessionID.CoinsRequest, AppModel.Get().appSession.CurrentState);
+        Assert.Equal(GameStateID.PromptingContinue, game.gameSession.CurrentState);
+        appVars.BankCoins = 150;
+        GameRun.Do("click AppCanvas/CoinsRequest/CancelButton", "click GameCanvas/ContinueScreen/ContinueButton");
+        Assert.Equal(1, game.gameVars.continuesUsed);
+        Assert.Equal(50, appVars.BankCoins);
+        Assert.True(GameRun.Find("GameSFX/Continue").GetComponent<AudioSource>().isPlaying);
+        GameRun.Do("wait 2");
+        Assert.Equal(GameStateID.Playing, game.gameSession.CurrentState);
+
+        // No continue left: the fall ends the run, and the results count up its distance, a new best.
+        GameRun.Do("wait 3");
+        game.gameVars.continuesUsed = 3;
+        Place("PrairieDog", game, 2f, 0f);
+        string log = GameRun.Do("wait 3");
+        Assert.Equal(GameStateID.ResultScreen, game.gameSession.CurrentState);
+        Assert.True(Shown("GameCanvas/ResultsScreen"));
+        log += GameRun.Do("wait 5");
+        int distance = Mathf.RoundToInt(game.gameVars.Distance);
+        Assert.True(distance > 100);
+        Assert.Equal(distance.ToString(), GameRun.Get<Text>("GameCanvas/ResultsScreen/DistanceText").text);
+        Assert.Equal(game.gameVars.Distance, appVars.BestDistance);
+        Assert.Contains("Saving data at \"appvars.dat\"", log);
+        Assert.DoesNotContain("Exception", GameRun.Log);
+    }
+
+    [Fact]
+    public void ThePauseKeyPausesPlayAndResumesIt()
+    {
+        GameController game = Play();
+        GameRun.Do("key P", "wait 0.1");
+        Assert.Equal(GameStateID.Paused, game.gameSession.CurrentState);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(Shown("GameCanvas/PauseScreen"));
+        Assert.DoesNotContain(AppModel.Get().backgroundMusic.GetComponentsInChildren<AudioSource>(), s => s.isPlaying);
+
+        GameRun.Do("key P", "wait 0.1");
+        Assert.Equal(GameStateID.Resuming, game.gameSession.CurrentState);
+        GameRun.Do("wait 1.5");
+        Assert.Equal(GameStateID.Playing, game.gameSession.CurrentState);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(Shown("GameCanvas/PauseScreen"));
+    }
+
+    [Fact]
+    public void AFreezerBoxFreezesTheEnemiesForItsDuration()
+    {
+        GameController game = Play();
+        Place("PowerUpBox", game, 0.5f, 0.5f, 2);
+        GameRun.Do("wait 0.1");
+        Assert.Equal(PowerUpID.EnemiesFreezer, game.powerUpsModel.CurrentState);
+        Assert.True(Shown("GameCanvas/PowerUpsHUD"));
+        float duration = game.powerUpsModel.GetState(PowerUpID.EnemiesFreezer).stateDuration;
+        GameRun.Do("wait " + (duration - 1f));
+        AbstractEnemy[] enemies = Object.FindObjectsOfType<AbstractEnemy>();
+        Assert.NotEmpty(enemies);
+        Assert.All(enemies, enemy => Assert.True(enemy.IsFrozen));
+
+        GameRun.Do("wait 2");
+        Assert.Equal(PowerUpID.NoPowerUp, game.powerUpsModel.CurrentState);
+        Assert.False(Shown("GameCanvas/PowerUpsHUD"));
+        Assert.All(enemies, enemy => Assert.False(enemy.IsFrozen));
+    }
+
+    [Fact]
+    public void TheTutorialRunsOnceThenADoublerIsOfferedAtTheStart()
+    {
+        GameController game = Play();
+        Assert.Contains("FTUE: Start", GameRun.Log);
+        Assert.True(AppModel.Get().ftue.introComplete);
+
+        GameRun.Launch("Splash", false);
+        GameRun.Do("wait 20");
+        ConsumablePowerUpModel doubler = AppModel.Get().storeModel.GetConsumablePowerUp("CoinsDoubler");
+        doubler.AvailableQuantity = 1;
+        GameRun.Do("click MainMenu/PlayButton", "wait 1");
+        game = GameRun.Get<GameController>("GameController");
+        Assert.DoesNotContain("FTUE: Start", GameRun.Log);
+        Assert.Equal(GameStateID.PromptingStartPowerUp, game.gameSession.CurrentState);
+        GameRun.Do("click GameCanvas/StartPowerUpScreen/OKButton");
+        Assert.Equal(GameStateID.Playing, game.gameSession.CurrentState);
+        Assert.True(game.gameVars.coinsDoublerEnabled);
+        Assert.Equal(0, doubler.AvailableQuantity);
+    }
+}
