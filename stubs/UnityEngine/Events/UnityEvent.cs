@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.Events.UnityEvent: listeners added in code, invoked in the order added.
+// Stand-in for UnityEngine.Events.UnityEvent: listeners invoked in the order added; like a scene's persistent
+// listeners they are serialized, so Instantiate copies them (pointing at the copy when they call a copied object).
 using System;
 using System.Collections.Generic;
 
