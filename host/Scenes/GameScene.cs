@@ -120,24 +120,11 @@ public static partial class GameScene
         rabbit.maxSpeedTime = 60f;
 
         // Starts 74.1 along the first module, the distance GameVarsController counts from.
-        GameObject obj = Obj("WokJumper", root);
-        obj.transform.position = new Vector3(74.1f, 0f, 0f);
-        PathTransform pathTransform = Add<PathTransform>(obj);
-        Set(pathTransform, "path", modules[0].GetComponent<TerrainPath>());
-        PathKinematics kinematics = Add<PathKinematics>(obj);
-        TerrainSequenceTraveler traveler = Add<TerrainSequenceTraveler>(obj);
-        traveler.modules = modules;
+        WokJumper jumper = Vehicle<WokJumper>(root, game, modules, 74.1f);
+        GameObject obj = jumper.gameObject;
         CircleCollider2D collider = Add<CircleCollider2D>(obj);
         collider.isTrigger = true;
         collider.radius = 1.5f;
-
-        WokJumper jumper = Add<WokJumper>(obj);
-        jumper.gameController = game;
-        jumper.pathTransform = pathTransform;
-        jumper.pathKinematics = kinematics;
-        jumper.terrainSequenceTraveler = traveler;
-        jumper.physicsParameters = new AbstractVehicle.PhysicsParameters { gravity = -90f, acceleration = 0f, ceiling = 20f };
-        jumper.skeletonAnimation = Add<Spine.Unity.SkeletonAnimation>(Obj("Skeleton", obj));
         jumper.animationProps = Add<WokRabbitAnimationProps>(jumper.skeletonAnimation.gameObject);
         jumper.animationProps.skeletonAnimation = jumper.skeletonAnimation;
         jumper.rocket = Particles(obj, "Rocket");
@@ -157,7 +144,28 @@ public static partial class GameScene
         return rabbit;
     }
 
-    static ParticleSystem Particles(GameObject parent, string name)
+    // A vehicle on the first module, `along` from its start, with its path components and Spine skeleton, under gravity.
+    internal static T Vehicle<T>(GameObject parent, GameController game, TerrainModule[] modules, float along) where T : AbstractVehicle
+    {
+        GameObject obj = Obj(typeof(T).Name, parent);
+        obj.transform.position = new Vector3(along, 0f, 0f);
+        PathTransform pathTransform = Add<PathTransform>(obj);
+        Set(pathTransform, "path", modules[0].GetComponent<TerrainPath>());
+        PathKinematics kinematics = Add<PathKinematics>(obj);
+        TerrainSequenceTraveler traveler = Add<TerrainSequenceTraveler>(obj);
+        traveler.modules = modules;
+
+        T vehicle = Add<T>(obj);
+        vehicle.gameController = game;
+        vehicle.pathTransform = pathTransform;
+        vehicle.pathKinematics = kinematics;
+        vehicle.terrainSequenceTraveler = traveler;
+        vehicle.physicsParameters = new AbstractVehicle.PhysicsParameters { gravity = -90f, acceleration = 0f, ceiling = 20f };
+        vehicle.skeletonAnimation = Add<Spine.Unity.SkeletonAnimation>(Obj("Skeleton", obj));
+        return vehicle;
+    }
+
+    internal static ParticleSystem Particles(GameObject parent, string name)
     {
         return Add<ParticleSystem>(Obj(name, parent));
     }
