@@ -18,12 +18,14 @@ public class AdsModelController : MonoBehaviour
             throw new InvalidOperationException("appSession can not be null. It must be assigned in the inspector.");
 
         appSession.OnStateStart += AppSession_OnStateStart;
+        adsModel.OnCloseVideo += appSession.OpenVideoAdResponse;
 
     }
 
     private void OnDestroy()
     {
         appSession.OnStateStart -= AppSession_OnStateStart;
+        adsModel.OnCloseVideo -= appSession.OpenVideoAdResponse;
     }
 
     private void AppSession_OnStateStart(AppSessionID id, params object[] args)

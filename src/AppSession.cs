@@ -17,8 +17,6 @@ public class AppSession : MonoStateMachine<AppSessionID, AppSessionState>
 
     private StoreModel.PromoPurchaseResponse? promoResponse;
 
-    private AppSessionID permanentPurchaseOrigin;
-
     public void OpenSettings()
     {
         GoogleAnalyticsController.reportSettingsScreen();
@@ -215,7 +213,6 @@ public class AppSession : MonoStateMachine<AppSessionID, AppSessionState>
 
     public void OpenPermanentPurchaseResponse(StoreModel.PermanentPurchaseResponse permanentPurchaseResponse)
     {
-        permanentPurchaseOrigin = CurrentState;
         SetState(AppSessionID.PermanentPurchaseResponse, permanentPurchaseResponse);
     }
 
@@ -227,8 +224,8 @@ public class AppSession : MonoStateMachine<AppSessionID, AppSessionState>
         }
         else
         {
-            // Back to the screen the purchase was made from (the unlock request or the upgrades store).
-            SetState(permanentPurchaseOrigin);
+            SetState(AppSessionID.RequestingUnlock);
+
         }
     }
 

@@ -25,6 +25,7 @@ public class AppSessionController : MonoBehaviour
         storeModel.OnPermanentPowerUpPurchaseResponse += StoreModel_OnPermanentPowerUpPurchaseResponse;
         storeModel.OnPurchaseCoinsResponse += StoreModel_OnPurchaseCoinsResponse;
         storeModel.OnPurchasePromoResponse += StoreModel_OnPurchasePromoResponse;
+        storeModel.OnRequestVideoAd += appSession.OpenVideoAd;
 
         dealsModel.OnDealPurchaseResponse += DealsModel_OnDealPurchaseResponse;
     }
@@ -34,6 +35,7 @@ public class AppSessionController : MonoBehaviour
         storeModel.OnPermanentPowerUpPurchaseResponse -= StoreModel_OnPermanentPowerUpPurchaseResponse;
         storeModel.OnPurchaseCoinsResponse -= StoreModel_OnPurchaseCoinsResponse;
         storeModel.OnPurchasePromoResponse -= StoreModel_OnPurchasePromoResponse;
+        storeModel.OnRequestVideoAd -= appSession.OpenVideoAd;
 
         dealsModel.OnDealPurchaseResponse -= DealsModel_OnDealPurchaseResponse;
     }

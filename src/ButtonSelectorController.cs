@@ -45,11 +45,9 @@ public class ButtonSelectorController : MonoBehaviour {
 
     private void Awake()
     {
-        // Runs before the duplicate check, so a duplicate briefly overwrites _instance before it
-        // is destroyed.
-        _instance = this;
         if (!created)
         {
+            _instance = this;
             //persist between scenes
             DontDestroyOnLoad(this.gameObject);
             created = true;

@@ -60,7 +60,6 @@ public class PromoController : MonoBehaviour {
         switch (GlobalVars.Instance.Promo.PromoAction)
         {
             case "BuyCoins":
-                UnityIAPController.Instance.MakePurchase(GlobalVars.Instance.Promo.PromoSKU, new UnityIAPController.InternalPurchaseCallback(PurchaseCallback));
                 GoogleAnalyticsController.reportPromoSaleStartedEvent(GlobalVars.Instance.Promo.PromoSKU, GlobalVars.Instance.Promo.PromoAmount);
                 MonoSingleton<StoreModel>.Get().PurchasePromo(GlobalVars.Instance.Promo.PromoSKU);
                 break;

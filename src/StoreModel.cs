@@ -559,6 +559,14 @@ public class StoreModel : MonoSingleton<StoreModel>, ISavableGraph
     /// <param name="index">Index.</param>
     public void PurchaseCoins(string sku, string name, int index)
     {
+        if (coinsItemsModels[index].videoAd)
+        {
+            if (OnRequestVideoAd != null)
+            {
+                OnRequestVideoAd(coinsItemsModels[index]);
+            }
+            return;
+        }
        
         coinIndex = index;
         UnityIAPController.Instance.MakePurchase(sku, MyCallBack);

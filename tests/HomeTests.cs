@@ -37,6 +37,21 @@ public class HomeTests
     }
 
     [Fact]
+    public void AClickOnAnAchievedItemCollectsItsReward()
+    {
+        LaunchHome();
+        AchievementsModel achievements = GameRun.Get<AchievementsModel>("AppModel/AchievementsModel");
+        AchievementNewModel first = achievements.AchievementList[0];
+        int reward = first.GetReward();
+        achievements.IncrementAchievement(first.AchType, first.AchievementSteps[0].Goal);
+        GameRun.Do("click MainMenu/AchievementsButton", "wait 1", "click AppCanvas/Achievements/ScrollView/Content/Achievement(Clone)", "wait 1");
+        Assert.Equal(reward, GameRun.Get<AppVars>("AppModel/AppVars").BankCoins);
+        Assert.True(Shown("AppCanvas/Achievements/EarnedTrophy"));
+        Assert.Equal(1, first.CurrentLevel);
+        Assert.False(first.Achieved);
+    }
+
+    [Fact]
     public void SettingsReachTheMixerAndSurviveARestart()
     {
         LaunchHome();
@@ -55,7 +70,9 @@ public class HomeTests
     public void BackKeyClosesTheMenuThenQuitsFromTheMainMenu()
     {
         LaunchHome();
-        GameRun.Do("click MainMenu/StoreButton", "wait 1", "key Escape", "wait 1");
+        // Closing a sub-store leaves the back key on the store.
+        GameRun.Do("click MainMenu/StoreButton", "click AppCanvas/Store/SkinsButton", "click AppCanvas/SkinsStore/CloseButton", "wait 1",
+            "key Escape", "wait 1");
         Assert.False(Shown("AppCanvas/Store"));
         Assert.False(Engine.QuitRequested);
         GameRun.Do("key Escape", "wait 1");

@@ -43,16 +43,67 @@ public class StoreTests
         }
     }
 
+    static string Text(string path)
+    {
+        return GameRun.Get<UnityEngine.UI.Text>(path).text;
+    }
+
     [Fact]
-    public void PromoFreeCoinsFillTheBankAndStay()
+    public void PromoFreeCoinsFillTheBankOnceAndStay()
     {
         LaunchHome();
         GameRun.Do("click MainMenu/PromoButton", "wait 1", "click AppCanvas/Promo/PromoButton", "wait 1");
         Assert.Equal(5000, Vars.BankCoins);
         Assert.Equal(AppSessionID.InGame, State);
+        Assert.False(GameRun.Find("MainMenu/PromoButton").activeSelf);
 
         LaunchHome(newFolder: false);
         Assert.Equal(5000, Vars.BankCoins);
+        Assert.False(GameRun.Find("MainMenu/PromoButton").activeSelf);
+    }
+
+    [Fact]
+    public void APaidPromoPurchaseCreditsItsCoinsOnce()
+    {
+        LaunchHome();
+        GlobalVars.Instance.Promo.PromoAction = "BuyCoins";
+        GameRun.Do("click MainMenu/PromoButton", "wait 1");
+        Paid("click AppCanvas/Promo/PromoButton", "wait 1");
+        Assert.Equal(5000, Vars.BankCoins);
+        Assert.Equal(AppSessionID.PromoResponse, State);
+        Assert.Equal("You purchased 5000 coins successfully!", Text("AppCanvas/IAPResponse/MessageText"));
+        GameRun.Do("click AppCanvas/IAPResponse/OkButton", "wait 1");
+        Assert.Equal(AppSessionID.InGame, State);
+    }
+
+    [Fact]
+    public void UpgradeLevelsAreBoughtWithCoinsUpToTheLastAndTheDoublerTileSellsADoubler()
+    {
+        LaunchHome();
+        const string Freezer = "AppCanvas/UpgradesStore/FreezerItem";
+        GameRun.Do("call AppModel/AppVars AppVars.DepositCoins 300", "click MainMenu/StoreButton", "click AppCanvas/Store/UpgradesButton",
+            "wait 1", "click " + Freezer, "wait 1");
+        Assert.Equal(1, Store.GetUpgradablePowerUp("Freezer").UpgradeLevel);
+        Assert.Equal(50, Vars.BankCoins);
+        Assert.Equal("Level 2/5", Text(Freezer + "/LevelText"));
+        Assert.Equal("500", Text(Freezer + "/PriceText"));
+
+        // Short of coins: the coins request, which cancels back to the upgrades.
+        GameRun.Do("click " + Freezer, "wait 1");
+        Assert.Equal(AppSessionID.CoinsRequest, State);
+        GameRun.Do("click AppCanvas/CoinsRequest/CancelButton", "wait 1");
+        Assert.Equal(AppSessionID.UpgradesMenu, State);
+
+        // The last level shows as bought and is not sold again.
+        GameRun.Do("call AppModel/AppVars AppVars.DepositCoins 5000", "click " + Freezer, "click " + Freezer, "click " + Freezer,
+            "click " + Freezer, "wait 1");
+        Assert.True(Store.GetUpgradablePowerUp("Freezer").IsFinal);
+        Assert.Equal(1550, Vars.BankCoins);
+        Assert.True(GameRun.Find(Freezer + "/CheckText").activeSelf);
+        Assert.False(GameRun.Find(Freezer + "/PriceText").activeSelf);
+
+        GameRun.Do("click AppCanvas/UpgradesStore/DoublerItem", "wait 1");
+        Assert.Equal(1, Store.GetConsumablePowerUp("CoinsDoubler").AvailableQuantity);
     }
 
     [Fact]
@@ -100,10 +151,15 @@ public class StoreTests
         LaunchHome();
         GameRun.Do("click MainMenu/StoreButton", "click AppCanvas/Store/CoinsButton", "click AppCanvas/CoinsStore/CoinsItem0", "wait 1");
         Assert.Equal(AppSessionID.IAPResponse, State);
+        Assert.Equal("In-App purchases not available at this time. Please try later.", Text("AppCanvas/IAPResponse/MessageText"));
         GameRun.Do("click AppCanvas/IAPResponse/OkButton", "wait 1");
         Assert.Equal(AppSessionID.CoinsMenu, State);
 
-        GameRun.Do("click AppCanvas/CoinsStore/CloseButton", "click AppCanvas/Store/DealsButton", "click AppCanvas/DealsStore/BuyButton", "wait 1");
+        // The selected deal shows its offer and price.
+        GameRun.Do("click AppCanvas/CoinsStore/CloseButton", "click AppCanvas/Store/DealsButton", "wait 1");
+        Assert.Equal("+ Ninja\n+ 5,000 Coins", Text("AppCanvas/DealsStore/OfferText"));
+        Assert.Equal("$1.99", Text("AppCanvas/DealsStore/PriceText"));
+        GameRun.Do("click AppCanvas/DealsStore/BuyButton", "wait 1");
         Assert.Equal(AppSessionID.DealPurchaseResponse, State);
         GameRun.Do("click AppCanvas/DealResponse/OkButton", "wait 1");
         Assert.Equal(AppSessionID.DealsMenu, State);
@@ -121,15 +177,16 @@ public class StoreTests
         Paid("click AppCanvas/UnlockRequest/UnlockItem", "wait 1");
         Assert.Equal(AppSessionID.PermanentPurchaseResponse, State);
         Assert.True(Vars.IsUnlocked);
-        GameRun.Do("click AppCanvas/PermanentResponse/OkButton", "click AppCanvas/UnlockRequest/CloseButton",
-            "click MainMenu/StoreButton", "click AppCanvas/Store/UpgradesButton");
+        GameRun.Do("click AppCanvas/PermanentResponse/OkButton", "click MainMenu/StoreButton", "click AppCanvas/Store/UpgradesButton");
         Paid("click AppCanvas/UpgradesStore/CoinsDoublerItem", "wait 1");
         Assert.Equal(1, GlobalVars.Instance.CoinDoublerUnlocked);
+        Assert.Equal("You purchased Coins Doubler successfully!", GameRun.Get<UnityEngine.UI.Text>("AppCanvas/PermanentResponse/MessageText").text);
+        // A purchase made closes its response to the main menu.
         GameRun.Do("click AppCanvas/PermanentResponse/OkButton", "wait 1");
-        Assert.Equal(AppSessionID.UpgradesMenu, State);
+        Assert.Equal(AppSessionID.InGame, State);
 
         // The selected deal (Ninja Deal): its skin and coins, and the next deal is due.
-        GameRun.Do("click AppCanvas/UpgradesStore/CloseButton", "click AppCanvas/Store/DealsButton");
+        GameRun.Do("click MainMenu/StoreButton", "click AppCanvas/Store/DealsButton");
         Paid("click AppCanvas/DealsStore/BuyButton", "wait 1");
         Assert.True(Store.storeSkinModels[1].Purchased);
         Assert.Equal(5000, Vars.BankCoins);

@@ -26,7 +26,10 @@ public static partial class HomeScene
         settings.soundFXToggle.onValueChanged.AddListener(settings.SoundToggleChanged);
         Label(settings.soundFXToggle.gameObject, "Label", "Sound off");
         settings.VersionText = Label(settingsScreen, "VersionText");
-        MenuButton(settingsScreen, "TutorialButton", "Show Tutorial").onClick.AddListener(settings.OnShowTutorialButtonClick);
+        Button tutorial = MenuButton(settingsScreen, "TutorialButton", "Show Tutorial");
+        tutorial.onClick.AddListener(backButton.SetStandBy);
+        tutorial.onClick.AddListener(backButton.SetPrevStandBy);
+        tutorial.onClick.AddListener(settings.OnShowTutorialButtonClick);
         MenuButton(settingsScreen, "CloseButton", "Close", "Back").onClick.AddListener(settings.CloseButtonClick);
 
         // Store top
@@ -36,13 +39,16 @@ public static partial class HomeScene
         store.coinsText = Label(storeScreen, "CoinsText");
         store.CoinButton = MenuButton(storeScreen, "CoinsButton", "Coins");
         store.CoinButton.onClick.AddListener(store.OnCoinsButtonClick);
+        store.CoinButton.onClick.AddListener(selector.SelectCoinsButton);
         store.SkinButton = MenuButton(storeScreen, "SkinsButton", "Skins");
         store.SkinButton.onClick.AddListener(store.OnSkinsButtonClick);
         store.UpgradesButton = MenuButton(storeScreen, "UpgradesButton", "Upgrades");
         store.UpgradesButton.onClick.AddListener(store.OnUpgradesButtonClick);
         store.DealButton = MenuButton(storeScreen, "DealsButton", "Deals");
         store.DealButton.onClick.AddListener(store.OnDealsButtonClick);
-        MenuButton(storeScreen, "CloseButton", "Close", "Back").onClick.AddListener(store.OnCloseButtonClick);
+        Button storeClose = MenuButton(storeScreen, "CloseButton", "Close", "Back");
+        storeClose.onClick.AddListener(store.OnCloseButtonClick);
+        storeClose.onClick.AddListener(selector.SelectButton);
         selector.CoinStoreButton = store.CoinButton;
         selector.SkinStoreButton = store.SkinButton;
         selector.UpgradeStoreButton = store.UpgradesButton;
@@ -59,15 +65,7 @@ public static partial class HomeScene
             item.coinsText = Label(tile.gameObject, "CoinsText");
             item.priceText = Label(tile.gameObject, "PriceText");
             item.percentOffText = Label(tile.gameObject, "PercentOffText");
-            CoinsItemModel model = appModel.storeModel.coinsItemsModels[i];
-            if (model.videoAd)
-            {
-                tile.onClick.AddListener(() => session.OpenVideoAd(model));
-            }
-            else
-            {
-                tile.onClick.AddListener(item.OnClick);
-            }
+            tile.onClick.AddListener(item.OnClick);
             if (i == 0)
             {
                 selector.CoinsButton = tile;
@@ -82,6 +80,7 @@ public static partial class HomeScene
         skins.coinsText = Label(skinsScreen, "CoinsText");
         skins.CloseButton = MenuButton(skinsScreen, "CloseButton", "Close", "Back");
         skins.CloseButton.onClick.AddListener(skins.OnCloseButtonClick);
+        skins.CloseButton.onClick.AddListener(backButton.SetStore);
         skins.ScrollView = Add<ScrollRect>(Obj("ScrollView", skinsScreen));
         GameObject skinsContent = new GameObject("Content", typeof(RectTransform));
         skinsContent.transform.SetParent(skins.ScrollView.transform, false);
@@ -104,19 +103,37 @@ public static partial class HomeScene
             }
         }
 
-        // Upgrades store: the permanent power-ups bought in the store
+        // Upgrades store: the permanent power-ups, the coins doubler and a tile an upgradable power-up
         GameObject upgradesScreen = Screen(canvas, "UpgradesStore", AppSessionID.UpgradesMenu);
         UpgradesMenuController upgrades = Add<UpgradesMenuController>(upgradesScreen);
         upgrades.titleText = Label(upgradesScreen, "Title", "Upgrades");
         upgrades.coinsText = Label(upgradesScreen, "CoinsText");
         upgrades.UpgradeStoreButton = PermanentItem(upgradesScreen, "CoinsDoublerItem", "PermanentCoinsDoubler");
-        MenuButton(upgradesScreen, "CloseButton", "Close", "Back").onClick.AddListener(upgrades.OnCloseButtonClick);
+        ConsumableItem(upgradesScreen, "DoublerItem", "CoinsDoubler");
+        foreach (UpgradablePowerUpModel model in appModel.storeModel.upgradablePowerUpModels)
+        {
+            Button tile = Button(upgradesScreen, model.id + "Item");
+            UpgradablePowerUpUIController item = Add<UpgradablePowerUpUIController>(tile.gameObject);
+            item.id = model.id;
+            item.nameText = Label(tile.gameObject, "NameText");
+            item.levelText = Label(tile.gameObject, "LevelText");
+            item.descriptionText = Label(tile.gameObject, "DescriptionText");
+            item.priceText = Label(tile.gameObject, "PriceText");
+            item.checkText = Label(tile.gameObject, "CheckText", "Maxed");
+            tile.onClick.AddListener(item.OnClick);
+        }
+        Button upgradesClose = MenuButton(upgradesScreen, "CloseButton", "Close", "Back");
+        upgradesClose.onClick.AddListener(upgrades.OnCloseButtonClick);
+        upgradesClose.onClick.AddListener(backButton.SetStore);
 
-        // Deals store: the buy button purchases the selected deal
+        // Deals store: the selected deal, and its buy button
         GameObject dealsScreen = Screen(canvas, "DealsStore", AppSessionID.DealsMenu);
         Label(dealsScreen, "Title", "Deals");
-        DealsModel deals = appModel.dealsModel;
-        MenuButton(dealsScreen, "BuyButton", "Buy").onClick.AddListener(() => deals.PurchaseDeal(deals.GetDeal(GlobalVars.Instance.DealsSelection).sku));
+        DealsUIController deals = Add<DealsUIController>(dealsScreen);
+        deals.DealImage = Add<Image>(Obj("DealImage", dealsScreen));
+        deals.offerText = Label(dealsScreen, "OfferText");
+        deals.priceText = Label(dealsScreen, "PriceText");
+        MenuButton(dealsScreen, "BuyButton", "Buy").onClick.AddListener(deals.OnBuyButtonClick);
         MenuButton(dealsScreen, "CloseButton", "Close", "Back").onClick.AddListener(session.CloseDealsStore);
 
         // Achievements: the list is built from the AchievementUIController prefab when the screen opens
@@ -173,43 +190,36 @@ public static partial class HomeScene
         Label(coinsRequestScreen, "Title", "Not enough coins");
         moreCoins.BuyCoins = MenuButton(coinsRequestScreen, "BuyCoinsButton", "Get Coins");
         moreCoins.BuyCoins.onClick.AddListener(moreCoins.OnOKButtonClick);
+        moreCoins.BuyCoins.onClick.AddListener(selector.SelectCoinsButton);
         MenuButton(coinsRequestScreen, "CancelButton", "Cancel", "Back").onClick.AddListener(moreCoins.OnCancelButtonClick);
 
         // No lives: recharge with coins or unlock the game
         GameObject unlockScreen = Screen(canvas, "UnlockRequest", AppSessionID.RequestingUnlock);
         Label(unlockScreen, "Title", "Out of lives");
-        Button recharge = Button(unlockScreen, "RechargeItem");
-        ConsumablePowerUpUI rechargeUI = Add<ConsumablePowerUpUI>(recharge.gameObject);
-        rechargeUI.id = "Recharge";
-        rechargeUI.nameText = Label(recharge.gameObject, "NameText");
-        rechargeUI.availableText = Label(recharge.gameObject, "AvailableText");
-        rechargeUI.descriptionText = Label(recharge.gameObject, "DescriptionText");
-        rechargeUI.coinImage = Add<Image>(Obj("CoinImage", recharge.gameObject));
-        rechargeUI.priceText = Label(recharge.gameObject, "PriceText");
-        rechargeUI.checkText = Label(Obj("Check", recharge.gameObject, false), "CheckText", "Unlimited");
-        recharge.onClick.AddListener(rechargeUI.OnClick);
-        selector.RechargeButton = recharge;
+        selector.RechargeButton = ConsumableItem(unlockScreen, "RechargeItem", "Recharge");
         PermanentItem(unlockScreen, "UnlockItem", "Unlock");
-        MenuButton(unlockScreen, "CloseButton", "Close", "Back").onClick.AddListener(session.CloseLivesMenu);
+        Button unlockClose = MenuButton(unlockScreen, "CloseButton", "Close", "Back");
+        unlockClose.onClick.AddListener(session.CloseLivesMenu);
+        unlockClose.onClick.AddListener(backButton.SetMainMenu);
 
-        // Purchase responses (no controller in the game's code writes their message; each OK closes back)
-        Response(canvas, "IAPResponse", session.CloseIAP_Response, AppSessionID.IAPResponse, AppSessionID.PromoResponse);
-        Response(canvas, "DealResponse", session.CloseDealPurchaseResponse, AppSessionID.DealPurchaseResponse);
-        Response(canvas, "PermanentResponse", () => session.ClosePermanentPurchaseResponse(false), AppSessionID.PermanentPurchaseResponse);
-        Response(canvas, "VideoAdResponse", session.CloseVideoAdResponse, AppSessionID.VideoAdResponse);
+        // Purchase responses: each writes its response's message, and its OK closes back
+        Response(canvas, "IAPResponse", AppSessionID.IAPResponse, AppSessionID.PromoResponse).onClick.AddListener(session.CloseIAP_Response);
+        Response(canvas, "DealResponse", AppSessionID.DealPurchaseResponse).onClick.AddListener(session.CloseDealPurchaseResponse);
+        Button permanentOk = Response(canvas, "PermanentResponse", AppSessionID.PermanentPurchaseResponse);
+        permanentOk.onClick.AddListener(permanentOk.GetComponentInParent<PurchaseResponseUIController>().OnPermanentOKButtonClick);
+        GameObject videoAdResponse = Screen(canvas, "VideoAdResponse", AppSessionID.VideoAdResponse);
+        Label(videoAdResponse, "Title", "Video Coins");
+        MenuButton(videoAdResponse, "OkButton", "OK").onClick.AddListener(session.CloseVideoAdResponse);
 
         // Video ad (AdsModel on AppModel opens it on the VideoAd state); the ad ending credits the pack (AppVarsController)
-        // and shows its response
+        // and shows its response (AdsModelController)
         GameObject videoAd = Obj("VideoAd", canvas, false);
         GameObject adsObject = Obj("AdsModel", appModel.gameObject);
         AdsModel ads = Add<AdsModel>(adsObject);
         ads.videoAd = videoAd;
         Add<AdsModelController>(adsObject).appSession = session;
         appModel.appVars.GetComponent<AppVarsController>().adsModel = ads;
-        Button closeVideo = MenuButton(videoAd, "CloseButton", "Close", "Back");
-        closeVideo.onClick.AddListener(ads.CloseVideo);
-        CoinsItemModel videoPack = appModel.storeModel.coinsItemsModels.Find(m => m.videoAd);
-        closeVideo.onClick.AddListener(() => session.OpenVideoAdResponse(videoPack));
+        MenuButton(videoAd, "CloseButton", "Close", "Back").onClick.AddListener(ads.CloseVideo);
 
         // Loading screen of the SceneLoader
         GameObject loading = Obj("Loading", canvas);
@@ -233,11 +243,30 @@ public static partial class HomeScene
         return screen;
     }
 
-    static void Response(GameObject canvas, string name, UnityEngine.Events.UnityAction close, params AppSessionID[] states)
+    // A purchase response screen; returns its OK button.
+    static Button Response(GameObject canvas, string name, params AppSessionID[] states)
     {
-        GameObject screen = Screen(canvas, name, states);
+        GameObject screen = Obj(name, canvas);
+        PurchaseResponseUIController response = Add<PurchaseResponseUIController>(screen);
+        response.targetStates = new List<AppSessionID>(states);
         Label(screen, "Title", "Purchase");
-        MenuButton(screen, "OkButton", "OK").onClick.AddListener(close);
+        response.messageText = Label(screen, "MessageText");
+        return MenuButton(screen, "OkButton", "OK");
+    }
+
+    static Button ConsumableItem(GameObject parent, string name, string id)
+    {
+        Button tile = Button(parent, name);
+        ConsumablePowerUpUI item = Add<ConsumablePowerUpUI>(tile.gameObject);
+        item.id = id;
+        item.nameText = Label(tile.gameObject, "NameText");
+        item.availableText = Label(tile.gameObject, "AvailableText");
+        item.descriptionText = Label(tile.gameObject, "DescriptionText");
+        item.coinImage = Add<Image>(Obj("CoinImage", tile.gameObject));
+        item.priceText = Label(tile.gameObject, "PriceText");
+        item.checkText = Label(Obj("Check", tile.gameObject, false), "CheckText", "Unlimited");
+        tile.onClick.AddListener(item.OnClick);
+        return tile;
     }
 
     static Button PermanentItem(GameObject parent, string name, string id)
@@ -259,8 +288,9 @@ public static partial class HomeScene
         GameObject prefab = new GameObject("Achievement", typeof(RectTransform));
         prefab.transform.SetParent(parent.transform, false);
         prefab.GetComponent<RectTransform>().sizeDelta = new Vector2(300, 400);
-        Add<Button>(prefab);
+        Button button = Add<Button>(prefab);
         AchievementUIController item = Add<AchievementUIController>(prefab);
+        button.onClick.AddListener(item.OnAchievementClick);
         item.nameText = Label(prefab, "NameText");
         item.descriptionText = Label(prefab, "DescriptionText");
         item.checkText = Label(prefab, "CheckText", "Done");

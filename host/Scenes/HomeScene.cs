@@ -21,7 +21,7 @@ public static partial class HomeScene
         ButtonSelectorController selector = Add<ButtonSelectorController>(Obj("ButtonSelectorController"));
         Add<EventSystem>(Obj("EventSystem"));
         BuildAppCanvas(selector);
-        BuildMainMenu(selector);
+        BuildMainMenu();
     }
 
     static void BuildServices()
@@ -180,23 +180,14 @@ public static partial class HomeScene
 
     // The main menu of Home. Its buttons reach the services through AppModel.Get() when clicked, since on a later
     // visit the AppModel of this scene is a duplicate that gives way to the kept one.
-    static void BuildMainMenu(ButtonSelectorController selector)
+    static void BuildMainMenu()
     {
         GameObject menu = Obj("MainMenu");
         Label(menu, "Title", "Wok Rabbit");
+        MainMenuUIController mainMenu = Add<MainMenuUIController>(menu);
 
-        Button play = MenuButton(menu, "PlayButton", "Play");
-        play.onClick.AddListener(() =>
-        {
-            AppModel app = AppModel.Get();
-            if (app.appSession.CheckLivesOrStartLivesMenu(app.appVars))
-            {
-                backButton.SetStandBy();
-                backButton.SetPrevStandBy();
-                app.sceneLoader.LoadSceneAsync("Game", true);
-            }
-        });
-        selector.PlayButton = play;
+        mainMenu.PlayButton = MenuButton(menu, "PlayButton", "Play");
+        mainMenu.PlayButton.onClick.AddListener(mainMenu.OnPlayButtonClick);
 
         Button settings = MenuButton(menu, "SettingsButton", "Settings");
         settings.onClick.AddListener(() => AppModel.Get().appSession.OpenSettings());
@@ -219,12 +210,13 @@ public static partial class HomeScene
         Label(badge.CollectTextAndArrow, "Text", "Collect!");
 
         Button promo = MenuButton(menu, "PromoButton", "Promo");
-        promo.onClick.AddListener(() => AppModel.Get().appSession.OpenPromo());
+        Add<AppSessionButton>(promo.gameObject).targetState = AppSessionID.Promo;
         promo.onClick.AddListener(backButton.SetStandBy);
         promo.onClick.AddListener(backButton.SetPrevMainMenu);
+        mainMenu.PromoButton = promo.gameObject;
 
         Button moreGames = MenuButton(menu, "MoreGamesButton", "More Games");
-        moreGames.onClick.AddListener(() => AppModel.Get().appSession.OpenMoreGames());
+        Add<AppSessionButton>(moreGames.gameObject).targetState = AppSessionID.MoreGames;
         moreGames.onClick.AddListener(backButton.SetMoreGames);
         moreGames.onClick.AddListener(backButton.SetPrevMainMenu);
     }
