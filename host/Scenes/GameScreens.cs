@@ -140,6 +140,11 @@ public static partial class GameScene
             source.loop = GameSounds[i].StartsWith("VerticalJet");
             manager.soundFXList[i] = new SFXManager.SFX { name = GameSounds[i], sources = new[] { source } };
         }
+        // A jump's pitch varies at random; coins grabbed in a row climb a scale from 1, which starts again a second later.
+        manager.soundFXList[System.Array.IndexOf(GameSounds, "Jump")].pitch = new AdvancedInspector.RangeFloat(0.9f, 1.1f);
+        SFXManager.SFX grabCoin = manager.soundFXList[System.Array.IndexOf(GameSounds, "GrabCoin")];
+        grabCoin.pitchMode = SFXManager.PitchMode.MusicalScale;
+        grabCoin.pitchStart = 1f;
         Add<GameSFXController>(obj).gameModel = game;
         Add<GameSFX_WokRabbitObserver>(obj).wokRabbit = game.wokRabbit;
 

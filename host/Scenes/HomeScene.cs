@@ -56,6 +56,9 @@ public static partial class HomeScene
 
         Saved(storeObject, "store.dat");
         Add<StoreModelController>(storeObject).appVars = appModel.appVars;
+        // The manager's list, as its UpdatePersistentDataObjects fills it in the editor: the saved models above.
+        Set(appModel.persistentDataManager, "persistentDataObjects", new[] { settingsObject.GetComponent<PersistentData>(),
+            ftueObject.GetComponent<PersistentData>(), appVarsObject.GetComponent<PersistentData>(), storeObject.GetComponent<PersistentData>() });
 
         AchievementsModel achievements = Add<AchievementsModel>(Obj("AchievementsModel", root));
         achievements.InitializeAchievements();
