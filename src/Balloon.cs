@@ -14,8 +14,8 @@ public class Balloon : AbstractVehicle{
 
 
 	/// <summary>
-	/// Negative and added to gravity, so with gravity 0 holding gives a normal acceleration of
-	/// -200.
+	/// Added to gravity while held; the scene gives it a positive value, above gravity's pull, so
+	/// the jet lifts the balloon.
 	/// </summary>
 	public float jetpackForce = -200;
 

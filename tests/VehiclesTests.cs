@@ -9,7 +9,7 @@ public class VehiclesTests
     public void RabbitRobotJumpsGlidesWhileHeldAndFallsOnRelease()
     {
         GameRun.Launch("Splash");
-        GameRun.Do("wait 20", "call AppModel/SceneLoader SceneLoader.LoadSceneAsync Vehicles true", "wait 5");
+        GameRun.Do("wait 20", "click MainMenu/PlayButton", "wait 5", "call GameController/GameSession GameSession.GoAway Vehicles", "wait 5");
         PathKinematics robot = GameRun.Get<PathKinematics>("Vehicles/RabbitRobot");
         Assert.Equal(GameStateID.Playing, GameController.Get().gameSession.CurrentState);
         Assert.True(robot.IsGrounded);
@@ -23,6 +23,18 @@ public class VehiclesTests
         GameRun.Do("release", "wait 0.1");
         Assert.Equal(-90f, robot.pathAcceleration.normalValue);
         Assert.DoesNotContain("Exception", GameRun.Log);
+    }
+
+    [Fact]
+    public void BalloonRisesWhileHeldAndFallsBackOnRelease()
+    {
+        GameRun.Launch("Splash");
+        GameRun.Do("wait 20", "click MainMenu/PlayButton", "wait 5", "call GameController/GameSession GameSession.GoAway Vehicles", "wait 5");
+        PathKinematics balloon = GameRun.Get<PathKinematics>("Vehicles/Balloon");
+        GameRun.Do("press", "wait 0.3");
+        Assert.True(balloon.pathVelocity.normalValue > 0f && !balloon.IsGrounded);
+        GameRun.Do("release", "wait 1");
+        Assert.True(balloon.IsGrounded);
     }
 
     [Fact]

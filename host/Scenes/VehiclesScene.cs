@@ -4,7 +4,7 @@ using static SceneKit;
 // Scene "Vehicles": the Game scene with the four other vehicles (Wok, Balloon, DogRobot, RabbitRobot) riding the same
 // terrain behind the rabbit, each with its own path components and Spine skeleton. The rabbit initialises them with
 // the scene's GameController, so the session's states and the player's presses reach them.
-// It needs AppModel: reached from Home with `call AppModel/SceneLoader SceneLoader.LoadSceneAsync Vehicles true`.
+// It needs AppModel: reached from a run with `call GameController/GameSession GameSession.GoAway Vehicles`.
 public static class VehiclesScene
 {
     public static void Build()
@@ -20,10 +20,13 @@ public static class VehiclesScene
         wok.rocket = GameScene.Particles(wok.gameObject, "Rocket");
         wok.verticalJetLeft = GameScene.Particles(wok.gameObject, "VerticalJetLeft");
         wok.verticalJetRight = GameScene.Particles(wok.gameObject, "VerticalJetRight");
+        wok.pathKinematics.useCeiling = true;
 
         Balloon balloon = Vehicle<Balloon>(root, game, modules, 54f);
         balloon.verticalJetLeft = GameScene.Particles(balloon.gameObject, "VerticalJetLeft");
         balloon.verticalJetRight = GameScene.Particles(balloon.gameObject, "VerticalJetRight");
+        balloon.jetpackForce = 200f;
+        balloon.pathKinematics.useCeiling = true;
 
         DogRobot dog = Vehicle<DogRobot>(root, game, modules, 44f);
         dog.dustParticles = new[] { GameScene.Particles(dog.gameObject, "Dust") };
