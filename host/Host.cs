@@ -63,6 +63,14 @@ public static class Host
                     Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
                     Engine.Frame();
                     return "";
+                case "gui":
+                    GUILayout.Press(string.Join(" ", words.Skip(1)));
+                    Engine.Frame();
+                    return "";
+                case "touch":
+                    Input.SetTouches(new Touch { phase = (TouchPhase)Enum.Parse(typeof(TouchPhase), words[1]), position = new Vector2(Float(words[2]), Float(words[3])) });
+                    Engine.Frame();
+                    return "";
                 case "click":
                     Click(Object(words[1]));
                     return "";
@@ -133,18 +141,19 @@ public static class Host
         throw new ArgumentException(target.name + " has no " + typeName);
     }
 
-    // `Component.Method`: invokes the method the way a UnityEvent of a scene does and returns its result.
+    // `Component.Method`: invokes the method the way a UnityEvent of a scene does and returns its result: a public
+    // method, not a property accessor, with at most one argument (a trailing params array stays empty).
     public static object Call(GameObject target, string member, params string[] args)
     {
         int dot = member.IndexOf('.');
         Component component = Component(target, member.Substring(0, dot));
         string name = member.Substring(dot + 1);
-        MethodInfo method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-            .FirstOrDefault(m => m.Name == name && (m.GetParameters().Length == args.Length || (m.GetParameters().Length == args.Length + 1
+        MethodInfo method = args.Length > 1 ? null : component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+            .FirstOrDefault(m => m.Name == name && !m.IsSpecialName && (m.GetParameters().Length == args.Length || (m.GetParameters().Length == args.Length + 1
                 && m.GetParameters().Last().IsDefined(typeof(ParamArrayAttribute), false))));
         if (method == null)
         {
-            throw new ArgumentException(component.GetType().Name + " has no method " + name + " with " + args.Length + " arguments");
+            throw new ArgumentException(component.GetType().Name + " has no public method " + name + " with " + args.Length + " arguments");
         }
         ParameterInfo[] parameters = method.GetParameters();
         object[] values = new object[parameters.Length];

@@ -92,11 +92,16 @@ namespace UnityEngine
         public static void DrawLine(Vector3 from, Vector3 to) { }
     }
 
+    // Nothing is drawn; the host presses a button by its caption for one frame.
     public static class GUILayout
     {
+        static string pressed;
+
+        public static void Press(string caption) { pressed = caption; }
         public static void BeginArea(Rect screenRect) { }
         public static void EndArea() { }
-        public static bool Button(string text) { return false; }
+        public static bool Button(string text) { return text == pressed; }
+        internal static void EndFrame() { pressed = null; }
     }
 
     public static class RectTransformUtility
