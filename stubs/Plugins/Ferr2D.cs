@@ -23,7 +23,6 @@ public enum Ferr2DT_TerrainDirection
 
 public class Ferr2D_Path : MonoBehaviour
 {
-    public bool closed;
     public List<Vector2> pathVerts = new List<Vector2>();
 
     public List<Vector2> GetVertsRaw()

@@ -28,12 +28,6 @@ namespace SimpleJSON
             set { Value = value.ToString(CultureInfo.InvariantCulture); }
         }
 
-        public virtual float AsFloat
-        {
-            get { float f; return float.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : 0f; }
-            set { Value = value.ToString("R", CultureInfo.InvariantCulture); }
-        }
-
         public virtual bool AsBool
         {
             get { bool b; return bool.TryParse(Value, out b) ? b : !string.IsNullOrEmpty(Value) && Value != "0"; }
@@ -41,7 +35,6 @@ namespace SimpleJSON
         }
 
         public virtual JSONArray AsArray { get { return this as JSONArray; } }
-        public virtual JSONObject AsObject { get { return this as JSONObject; } }
 
         public override string ToString()
         {
@@ -78,12 +71,7 @@ namespace SimpleJSON
         public static implicit operator JSONNode(string s) { return s == null ? (JSONNode)new JSONNull(false) : new JSONString(s); }
         // ReferenceEquals: `d == null` would itself go through the string conversion.
         public static implicit operator string(JSONNode d) { return ReferenceEquals(d, null) || d.IsNull ? null : d.Value; }
-        public static implicit operator JSONNode(int n) { return new JSONNumber(n); }
         public static implicit operator int(JSONNode d) { return ReferenceEquals(d, null) ? 0 : d.AsInt; }
-        public static implicit operator JSONNode(float n) { return new JSONNumber(n); }
-        public static implicit operator float(JSONNode d) { return ReferenceEquals(d, null) ? 0f : d.AsFloat; }
-        public static implicit operator JSONNode(bool b) { return new JSONBool(b); }
-        public static implicit operator bool(JSONNode d) { return !ReferenceEquals(d, null) && d.AsBool; }
 
         // Parses JSON text; throws FormatException on malformed input.
         public static JSONNode Parse(string aJSON)
@@ -318,7 +306,6 @@ namespace SimpleJSON
         public override bool AsBool { get { return false; } set { } }
         // A missing node reads as an empty array or object, so loops over absent lists run zero times.
         public override JSONArray AsArray { get { return missing ? new JSONArray() : null; } }
-        public override JSONObject AsObject { get { return missing ? new JSONObject() : null; } }
         internal override void WriteTo(StringBuilder sb) { sb.Append("null"); }
     }
 }

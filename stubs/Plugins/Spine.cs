@@ -8,27 +8,15 @@ namespace Spine
     public class EventData
     {
         public string Name { get; private set; }
-
-        public EventData(string name)
-        {
-            Name = name;
-        }
     }
 
     public class Event
     {
         public EventData Data { get; private set; }
-
-        public Event(EventData data)
-        {
-            Data = data;
-        }
     }
 
     public class TrackEntry
     {
-        public int TrackIndex { get; internal set; }
-        public string Animation { get; internal set; }
         public bool Loop { get; set; }
         public float TimeScale { get; set; } = 1f;
         public float TrackTime { get; set; }
@@ -42,16 +30,10 @@ namespace Spine
 
         readonly List<TrackEntry> tracks = new List<TrackEntry>();
 
-        // The entry playing on a track, null when none.
-        public TrackEntry GetCurrent(int trackIndex)
-        {
-            return trackIndex < tracks.Count ? tracks[trackIndex] : null;
-        }
-
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
             while (tracks.Count <= trackIndex) tracks.Add(null);
-            TrackEntry entry = new TrackEntry { TrackIndex = trackIndex, Animation = animationName, Loop = loop };
+            TrackEntry entry = new TrackEntry { Loop = loop };
             tracks[trackIndex] = entry;
             return entry;
         }

@@ -103,15 +103,11 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             T[] all = GetComponentsInChildren<T>(includeInactive);
             return all.Length > 0 ? all[0] : default(T);
         }
-
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 
         // This object first, then its children depth-first.
         public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -142,8 +138,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public void SendMessage(string methodName) { Engine.SendMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { Engine.SendMessage(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { Engine.SendMessage(this, methodName, null, false, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { Engine.SendMessage(this, methodName, value, true, options); }
     }

@@ -32,11 +32,6 @@ namespace UnityEngine
             }
         }
 
-        public static Matrix4x4 identity
-        {
-            get { Matrix4x4 m = new Matrix4x4(); m.m00 = m.m11 = m.m22 = m.m33 = 1f; return m; }
-        }
-
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
         {
             Vector3 cx = q * new Vector3(s.x, 0f, 0f);

@@ -27,8 +27,6 @@ namespace UnityEngine
             if (routine != null) routine.Stop();
         }
 
-        public void StopAllCoroutines() { Coroutines.StopAll(this); }
-
         // Calls the method `time` seconds (scaled) from now, then every `repeatRate` seconds.
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {

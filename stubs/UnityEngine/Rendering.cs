@@ -53,7 +53,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled { get; set; } = true;
         // World-space box; settable as in Unity 2021.2+, there being no geometry to measure.
         public Bounds bounds { get; set; }
         // Per-renderer instances, kept as they are set.

@@ -61,14 +61,11 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentRef; }
-            set { SetParent(value, true); }
         }
 
         public int childCount { get { return children.Count; } }
 
         public Transform GetChild(int index) { return children[index]; }
-
-        public void SetParent(Transform parent) { SetParent(parent, true); }
 
         public void SetParent(Transform newParent, bool worldPositionStays)
         {

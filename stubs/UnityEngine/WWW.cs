@@ -15,13 +15,10 @@ namespace UnityEngine
         byte[] data = new byte[0];
         string failure;
 
-        public string url { get; private set; }
-        public bool isDone { get { return done; } }
         public override bool keepWaiting { get { return !done; } }
 
         public WWW(string url)
         {
-            this.url = url;
             Fetch(url);
         }
 

@@ -29,8 +29,6 @@ namespace UnityEngine.SceneManagement
         // loads at the end of a frame and the operation is done.
         public static AsyncOperation LoadSceneAsync(string sceneName) { return Engine.RequestLoadAsync(sceneName); }
 
-        public static Scene GetActiveScene() { return new Scene(Engine.ActiveScene); }
-
         internal static void RaiseUnloaded(Scene scene)
         {
             if (sceneUnloaded == null) return;
