@@ -52,6 +52,7 @@ public class GameController:MonoSingleton<GameController>
 		base.OnDestroy ();
 
         gameSession.OnStateStart -= GameSession_OnStateStart;
+        playerInput.OnPauseResume -= PlayerInput_OnPauseResume;
     }
  
 //  Own Methods

@@ -85,6 +85,11 @@ public class WokRabbit : MonoBehaviour
         wokJumper.OnCollision -= WokJumper_OnCollision;
         gameController.gameSession.OnStateStart -= GameSession_OnStateStart;
         wokJumper.OnHitGround -= WokJumper_OnHitGround;
+        gameController.itemsModel.OnHitFitRabbit -= ItemsModel_OnHitEnemy;
+        gameController.itemsModel.OnHitTurtle -= ItemsModel_OnHitEnemy;
+        gameController.itemsModel.OnHitSpider -= ItemsModel_OnHitEnemy;
+        gameController.itemsModel.OnHitHangingSpider -= ItemsModel_OnHitEnemy;
+        gameController.itemsModel.OnHitPrairieDog -= ItemsModel_OnHitEnemy;
     }
 
     void GameSession_OnStateStart(GameStateID state, object[] args)
