@@ -27,6 +27,7 @@ public class WokRabbit : MonoBehaviour
     GameController gameController;
     float playingTime;
     float speed;
+    AbstractEnemy defeatingEnemy;
 
     public float Speed
     {
@@ -58,16 +59,19 @@ public class WokRabbit : MonoBehaviour
     }
 
     /// <summary>
-    /// A paid continue: the rabbit rides on from where it fell (the session resumes play).
+    /// A paid continue: the enemy that downed the rabbit is defeated, so it hits it no more, and the
+    /// rabbit rides on from where it fell (the session resumes play).
     /// </summary>
     public void Continue()
     {
+        defeatingEnemy.Defeat();
         if (OnContinue != null) OnContinue();
         gameController.gameSession.Resume();
     }
 
     void ItemsModel_OnHitEnemy(GameObject enemy)
     {
+        defeatingEnemy = enemy.GetComponentInParent<AbstractEnemy>();
         gameController.gameSession.Defeat(gameController.gameVars);
     }
 

@@ -33,7 +33,7 @@ public class RunFlowTests
         GameController game = Play();
         AppVars appVars = AppModel.Get().appVars;
         appVars.BankCoins = 50;
-        Place("PrairieDog", game, 2f, 0f);
+        Place("FitRabbit", game, 2f, 0f);
         GameRun.Do("wait 0.1");
         Assert.Equal(GameStateID.BeingDefeated, game.gameSession.CurrentState);
         GameRun.Do("wait 2");
@@ -51,9 +51,12 @@ public class RunFlowTests
         Assert.True(GameRun.Find("GameSFX/Continue").GetComponent<AudioSource>().isPlaying);
         GameRun.Do("wait 2");
         Assert.Equal(GameStateID.Playing, game.gameSession.CurrentState);
+        // The jogger that downed the rabbit, still ahead of it, hits it no more.
+        GameRun.Do("wait 1");
+        Assert.Equal(GameStateID.Playing, game.gameSession.CurrentState);
 
         // No continue left: the fall ends the run, and the results count up its distance, a new best.
-        GameRun.Do("wait 3");
+        GameRun.Do("wait 2");
         game.gameVars.continuesUsed = 3;
         Place("PrairieDog", game, 2f, 0f);
         string log = GameRun.Do("wait 3");

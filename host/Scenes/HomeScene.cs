@@ -159,7 +159,7 @@ public static partial class HomeScene
             Coins("Video Coins", "com.ixvanix.wokrabbitgooglecoinsvideo"));
         store.coinsItemsModels[5].videoAd = true;
 
-        store.ContinuePrices = new[] { 100, 200, 400 };
+        store.ContinuePrices = new[] { 10, 20, 40 };
     }
 
     static UpgradablePowerUpModel Upgradable(string id, string name)
