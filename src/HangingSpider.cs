@@ -6,20 +6,11 @@ using UnityEngine;
 public class HangingSpider : AbstractEnemy
 {
     public float amplitude = 2f;
-    public float period = 2f;
-
-    float phase;
-
-    protected override void OnEnable()
-    {
-        base.OnEnable();
-        phase = 0f;
-    }
 
     protected override void Move(float deltaTime)
     {
         float previous = Mathf.Sin(phase);
-        phase += 2f * Mathf.PI * deltaTime / period;
+        AdvancePhase(deltaTime);
         MoveBy(new PathVector(0, amplitude * (Mathf.Sin(phase) - previous)));
     }
 }

@@ -8,19 +8,10 @@ public class PrairieDog : AbstractEnemy
 {
     public Transform head;
     public float popHeight = 2f;
-    public float period = 2f;
-
-    float phase;
-
-    protected override void OnEnable()
-    {
-        base.OnEnable();
-        phase = 0f;
-    }
 
     protected override void Move(float deltaTime)
     {
-        phase += 2f * Mathf.PI * deltaTime / period;
+        AdvancePhase(deltaTime);
         Vector3 position = head.localPosition;
         float sin = Mathf.Sin(phase);
         position.y = sin > 0f ? popHeight * sin : 0f;

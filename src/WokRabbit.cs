@@ -29,16 +29,11 @@ public class WokRabbit : MonoBehaviour
     float speed;
     AbstractEnemy defeatingEnemy;
 
-    public float Speed
-    {
-        get { return speed; }
-    }
-
     /// <summary>
     /// The rabbit passes through enemies while the session is not Playing (being defeated, out of
     /// fuel).
     /// </summary>
-    public bool Ghosting
+    bool Ghosting
     {
         get { return gameController.gameSession.CurrentState != GameStateID.Playing; }
     }

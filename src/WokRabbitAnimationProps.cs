@@ -11,22 +11,17 @@ public class WokRabbitAnimationProps : MonoBehaviour
     public SkeletonAnimation skeletonAnimation;
 
     WokRabbitSkin skin;
-    WokRabbitFace face;
-    bool verticalJetEnabled;
 
     public bool VerticalJetEnabled
     {
-        get { return verticalJetEnabled; }
         set
         {
-            verticalJetEnabled = value;
             skeletonAnimation.state.SetAnimation(2, value ? "JetOn" : "JetOff", true);
         }
     }
 
     public WokRabbitSkin Skin
     {
-        get { return skin; }
         set
         {
             skin = value;
@@ -36,10 +31,8 @@ public class WokRabbitAnimationProps : MonoBehaviour
 
     public WokRabbitFace Face
     {
-        get { return face; }
         set
         {
-            face = value;
             skeletonAnimation.state.SetAnimation(1, "Face" + value, true);
         }
     }

@@ -54,8 +54,8 @@ public class GameTests
         Assert.Equal(GameStateID.Playing, game.gameSession.CurrentState);
         AppVars appVars = AppModel.Get().appVars;
         int bankBeforeRun = appVars.BankCoins - game.gameVars.CoinsCollected();
-        float distance = game.gameVars.Distance, speed = game.wokRabbit.Speed;
         PathKinematics rabbit = game.wokRabbit.wokJumper.pathKinematics;
+        float distance = game.gameVars.Distance, speed = rabbit.pathVelocity.tangentValue;
 
         GameRun.Do("press", "wait 0.3");
         Assert.True(rabbit.PathTransform.PathPosition.normalValue > 3f);
@@ -67,7 +67,7 @@ public class GameTests
         game.powerUpsModel.SetInvincibility();
         GameRun.Do("wait 30");
         Assert.True(game.gameVars.Distance > distance + 500f);
-        Assert.True(game.wokRabbit.Speed > speed && game.wokRabbit.Speed < game.wokRabbit.maxSpeed);
+        Assert.True(rabbit.pathVelocity.tangentValue > speed && rabbit.pathVelocity.tangentValue < game.wokRabbit.maxSpeed);
         Assert.NotEqual("Meadow", rabbit.PathTransform.Path.name);
         Assert.True(game.gameVars.CoinsPickedUpThisRun > 0);
         Assert.Equal(bankBeforeRun + game.gameVars.CoinsCollected(), appVars.BankCoins);
@@ -192,7 +192,7 @@ public class GameTests
         FitRabbit below = Place("FitRabbit", game, 0f, -2f).GetComponent<FitRabbit>();
         GameRun.Do("wait 0.05");
         Assert.Equal(new[] { "crush", "coins" }, events);
-        Assert.True(below.IsDefeated);
+        Assert.False(below.GetComponent<Collider2D>().enabled);
         Assert.Equal(game.wokRabbit.wokJumper.jumpVelocity, game.wokRabbit.wokJumper.pathKinematics.pathVelocity.normalValue);
 
         Place("Turtle", game, 2f, 0f);

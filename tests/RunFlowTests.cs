@@ -93,20 +93,24 @@ public class RunFlowTests
     public void AFreezerBoxFreezesTheEnemiesForItsDuration()
     {
         GameController game = Play();
+        // Upgraded to 3 s, the freeze ends before the rabbit reaches the enemy ahead.
+        game.powerUpsModel.SetPowerUpUpgrade(PowerUpID.EnemiesFreezer, 3f);
         Place("PowerUpBox", game, 0.5f, 0.5f, 2);
         GameRun.Do("wait 0.1");
         Assert.Equal(PowerUpID.EnemiesFreezer, game.powerUpsModel.CurrentState);
         Assert.True(Shown("GameCanvas/PowerUpsHUD"));
-        float duration = game.powerUpsModel.GetState(PowerUpID.EnemiesFreezer).stateDuration;
-        GameRun.Do("wait " + (duration - 1f));
+        GameRun.Do("wait 2");
         AbstractEnemy[] enemies = Object.FindObjectsOfType<AbstractEnemy>();
         Assert.NotEmpty(enemies);
-        Assert.All(enemies, enemy => Assert.True(enemy.IsFrozen));
+        Vector3[] at = enemies.Select(enemy => enemy.transform.position).ToArray();
+        GameRun.Do("wait 0.8");
+        Assert.Equal(at, enemies.Select(enemy => enemy.transform.position));
 
-        GameRun.Do("wait 2");
+        GameRun.Do("wait 0.7");
         Assert.Equal(PowerUpID.NoPowerUp, game.powerUpsModel.CurrentState);
         Assert.False(Shown("GameCanvas/PowerUpsHUD"));
-        Assert.All(enemies, enemy => Assert.False(enemy.IsFrozen));
+        GameRun.Do("wait 0.5");
+        Assert.NotEqual(at, enemies.Select(enemy => enemy.transform.position));
     }
 
     [Fact]
