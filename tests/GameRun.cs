@@ -61,6 +61,31 @@ public static class GameRun
         }
     }
 
+    // Home after the start-up.
+    public static void LaunchHome(bool newFolder = true)
+    {
+        Launch("Splash", newFolder);
+        Do("wait 20");
+        Assert.Equal("Home", Engine.ActiveScene);
+    }
+
+    // Home, Play, and the run under way.
+    public static GameController Play(bool newFolder = true)
+    {
+        LaunchHome(newFolder);
+        Do("click MainMenu/PlayButton", "wait 5");
+        return Get<GameController>("GameController");
+    }
+
+    // An item of the group (from its first pool unless told) placed at an offset from the rabbit, in sequence coordinates.
+    public static TerrainSequenceTraveler Place(string group, GameController game, float along, float height, int pool = 0)
+    {
+        TerrainSequenceTraveler item = ItemsSource.Get().GetPoolsGroup(group).pools[pool].Get().GetComponent<TerrainSequenceTraveler>();
+        PathVector rabbit = game.wokRabbit.wokJumper.terrainSequenceTraveler.GetPositionInSequence();
+        item.SetPositionInSequence(new PathVector(rabbit.tangentValue + along, rabbit.normalValue + height));
+        return item;
+    }
+
     // Runs host commands and returns what they printed, the game's log included.
     public static string Do(params string[] commands)
     {

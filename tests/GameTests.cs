@@ -2,20 +2,13 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 using static SceneKit;
 
 // A run of the Game scene: the Hermite path, the chained terrain modules, patterns and pools, and the rabbit's
 // collisions reaching ItemsModel.
 public class GameTests
 {
-    // Home after start-up, Play, and the run under way.
-    static GameController Play()
-    {
-        GameRun.Launch("Splash");
-        GameRun.Do("wait 20", "click MainMenu/PlayButton", "wait 5");
-        return GameRun.Get<GameController>("GameController");
-    }
-
     static TerrainPath Terrain(Vector3 position, params float[] xy)
     {
         GameObject obj = Obj("Terrain");
@@ -29,21 +22,12 @@ public class GameTests
         return Add<TerrainPath>(obj);
     }
 
-    // An item of the group placed at an offset from the rabbit, in sequence coordinates.
     static OverallPoolPattern Pattern(string group, params ItemInfo[] items)
     {
         OverallPoolPattern pattern = new GameObject("Pattern").AddComponent<OverallPoolPattern>();
         pattern.poolsGroupID = group;
         pattern.itemsInfo = new List<ItemInfo>(items);
         return pattern;
-    }
-
-    static TerrainSequenceTraveler Place(string group, GameController game, float along, float height)
-    {
-        TerrainSequenceTraveler item = ItemsSource.Get().GetPoolsGroup(group).GetObject().Traveler;
-        PathVector rabbit = game.wokRabbit.wokJumper.terrainSequenceTraveler.GetPositionInSequence();
-        item.SetPositionInSequence(new PathVector(rabbit.tangentValue + along, rabbit.normalValue + height));
-        return item;
     }
 
     [Fact]

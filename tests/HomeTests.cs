@@ -1,17 +1,11 @@
 using UnityEngine;
 using UnityEngine.Audio;
 using Xunit;
+using static GameRun;
 
 // Home after the start-up: menus open and close, settings reach the mixer and are saved, the back key, saved models.
 public class HomeTests
 {
-    static void LaunchHome(bool newFolder = true)
-    {
-        GameRun.Launch("Splash", newFolder);
-        GameRun.Do("wait 20");
-        Assert.Equal("Home", Engine.ActiveScene);
-    }
-
     static bool Shown(string path)
     {
         return GameRun.Find(path).activeSelf;

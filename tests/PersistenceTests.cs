@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// PersistentData saving and loading a model's graph in the persistent folder.
+// PersistentData loading a model's graph from the persistent folder when none was saved (HomeTests saves and reloads).
 public class PersistenceTests
 {
     static AppVars AppVarsWithData()
@@ -17,19 +17,9 @@ public class PersistenceTests
     }
 
     [Fact]
-    public void AppVarsGraphSurvivesARestart()
+    public void LoadingWithNoSavedFileLoadsNothing()
     {
         GameRun.Launch(null);
-        AppVars vars = AppVarsWithData();
-        Assert.False(vars.GetComponent<PersistentData>().LoadData());
-        vars.BankCoins = 120;
-        vars.BestDistance = 42.5f;
-        vars.GetComponent<PersistentData>().SaveData();
-
-        GameRun.Launch(null, newFolder: false);
-        vars = AppVarsWithData();
-        Assert.True(vars.GetComponent<PersistentData>().LoadData());
-        Assert.Equal(120, vars.BankCoins);
-        Assert.Equal(42.5f, vars.BestDistance);
+        Assert.False(AppVarsWithData().GetComponent<PersistentData>().LoadData());
     }
 }

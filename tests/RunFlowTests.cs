@@ -2,26 +2,12 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 
-// The run's flow through the Game scene's screens: tutorial, start power-up offer, pause, defeat, continue, results
-// and power-ups.
+// The run's flow through the Game scene's screens: tutorial, start power-up offer, pause, defeat, continue, results,
+// power-ups, and the scene loads that replay and home start.
 public class RunFlowTests
 {
-    static GameController Play(bool newFolder = true)
-    {
-        GameRun.Launch("Splash", newFolder);
-        GameRun.Do("wait 20", "click MainMenu/PlayButton", "wait 5");
-        return GameRun.Get<GameController>("GameController");
-    }
-
-    // An item of the group beside the rabbit, as GameTests places them.
-    static void Place(string group, GameController game, float along, float height, int pool = 0)
-    {
-        TerrainSequenceTraveler item = ItemsSource.Get().GetPoolsGroup(group).pools[pool].Get().GetComponent<TerrainSequenceTraveler>();
-        PathVector rabbit = game.wokRabbit.wokJumper.terrainSequenceTraveler.GetPositionInSequence();
-        item.SetPositionInSequence(new PathVector(rabbit.tangentValue + along, rabbit.normalValue + height));
-    }
-
     static bool Shown(string path)
     {
         return GameRun.Find(path).activeInHierarchy;
@@ -90,6 +76,30 @@ public class RunFlowTests
     }
 
     [Fact]
+    public void ReplayFromPauseReloadsTheGameSpendingALifeOrAsksForTheUnlockAndHomeGoesAway()
+    {
+        GameController game = Play();
+        AppVars appVars = AppModel.Get().appVars;
+        int lives = appVars.Lives;
+        string log = GameRun.Do("key P", "click GameCanvas/PauseScreen/ReplayButton", "wait 1");
+        Assert.Contains("Resetting: Start", log);
+        Assert.NotSame(game, GameController.Get());
+        Assert.Equal(lives - 1, appVars.Lives);
+
+        // No lives left: the unlock request opens and the run stays.
+        appVars.Lives = 0;
+        game = GameController.Get();
+        log = GameRun.Do("key P", "click GameCanvas/PauseScreen/ReplayButton", "wait 1");
+        Assert.Equal(AppSessionID.RequestingUnlock, AppModel.Get().appSession.CurrentState);
+        Assert.DoesNotContain("Resetting: Start", log);
+        Assert.Same(game, GameController.Get());
+
+        log = GameRun.Do("click AppCanvas/UnlockRequest/CloseButton", "click GameCanvas/PauseScreen/HomeButton", "wait 1");
+        Assert.Contains("GoingAway: Start", log);
+        Assert.Equal("Home", Engine.ActiveScene);
+    }
+
+    [Fact]
     public void AFreezerBoxFreezesTheEnemiesForItsDuration()
     {
         GameController game = Play();
@@ -120,8 +130,7 @@ public class RunFlowTests
         Assert.Contains("FTUE: Start", GameRun.Log);
         Assert.True(AppModel.Get().ftue.introComplete);
 
-        GameRun.Launch("Splash", false);
-        GameRun.Do("wait 20");
+        LaunchHome(false);
         ConsumablePowerUpModel doubler = AppModel.Get().storeModel.GetConsumablePowerUp("CoinsDoubler");
         doubler.AvailableQuantity = 1;
         GameRun.Do("click MainMenu/PlayButton", "wait 1");

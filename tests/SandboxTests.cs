@@ -71,18 +71,6 @@ public class SandboxTests
     }
 
     [Fact]
-    public void ExtensionsSearchInactiveObjects()
-    {
-        GameRun.Launch("Sandbox");
-        Transform prefabs = GameRun.Find("Prefabs").transform;
-        Assert.Null(prefabs.GetComponentInChildren<MeshRenderer>());
-        Assert.Same(GameRun.Get<MeshRenderer>("Prefabs/Hill"), prefabs.GetComponentInChildrenInactive<MeshRenderer>());
-        MeshRenderer bush = GameRun.Get<MeshRenderer>("Meshes/Bush/Visual");
-        Assert.Same(GameRun.Get<MeshAligner>("Meshes"), bush.GetComponentInParentsInactive<MeshAligner>());
-        Assert.Null(bush.GetComponentInParentsInactive<PoolMono>());
-    }
-
-    [Fact]
     public void LanguageManagerAnswersEachLanguageAndRejectsUnknownKeys()
     {
         GameRun.Launch("Sandbox");

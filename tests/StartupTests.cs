@@ -33,6 +33,28 @@ public class StartupTests
     }
 
     [Fact]
+    public void TheIntroShowsGoAfterItsDelayAndGoesHomeOnAClickOrByItself()
+    {
+        foreach (bool click in new[] { true, false })
+        {
+            GameRun.Launch();
+            while (Engine.ActiveScene != "Intro")
+            {
+                GameRun.Do("wait 0.05");
+            }
+            GameRun.Do("wait 4.1");
+            Assert.False(GameRun.Find("Canvas/GoButton").activeSelf);
+            GameRun.Do("wait 0.2");
+            Assert.True(GameRun.Find("Canvas/GoButton").activeSelf);
+            // Without a click, the Intro stays until 12.5 s.
+            GameRun.Do(click ? "click Canvas/GoButton" : "wait 8", "wait 0.1");
+            Assert.Equal(click ? "Home" : "Intro", Engine.ActiveScene);
+            GameRun.Do("wait 0.3");
+            Assert.Equal("Home", Engine.ActiveScene);
+        }
+    }
+
+    [Fact]
     public void AnUnreachableServerShowsTheNetworkErrorScreenWhoseButtonQuits()
     {
         WithHosts("gamedata.example=127.0.0.1:9", () =>

@@ -1,18 +1,12 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static GameRun;
 
 // Store, purchases and lives from Home after the start-up: coin purchases, the billing stand-in's answers, lives.
 public class StoreTests
 {
     const string Skins = "AppCanvas/SkinsStore/ScrollView/Content/Skin";
-
-    static void LaunchHome(bool newFolder = true)
-    {
-        GameRun.Launch("Splash", newFolder);
-        GameRun.Do("wait 20");
-        Assert.Equal("Home", Engine.ActiveScene);
-    }
 
     static AppVars Vars
     {
