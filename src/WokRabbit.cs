@@ -27,17 +27,13 @@ public class WokRabbit : MonoBehaviour
     GameController gameController;
     float playingTime;
     float speed;
-
-    public float Speed
-    {
-        get { return speed; }
-    }
+    AbstractEnemy defeatingEnemy;
 
     /// <summary>
     /// The rabbit passes through enemies while the session is not Playing (being defeated, out of
     /// fuel).
     /// </summary>
-    public bool Ghosting
+    bool Ghosting
     {
         get { return gameController.gameSession.CurrentState != GameStateID.Playing; }
     }
@@ -58,16 +54,19 @@ public class WokRabbit : MonoBehaviour
     }
 
     /// <summary>
-    /// A paid continue: the rabbit rides on from where it fell (the session resumes play).
+    /// A paid continue: the enemy that downed the rabbit is defeated, so it hits it no more, and the
+    /// rabbit rides on from where it fell (the session resumes play).
     /// </summary>
     public void Continue()
     {
+        defeatingEnemy.Defeat();
         if (OnContinue != null) OnContinue();
         gameController.gameSession.Resume();
     }
 
     void ItemsModel_OnHitEnemy(GameObject enemy)
     {
+        defeatingEnemy = enemy.GetComponentInParent<AbstractEnemy>();
         gameController.gameSession.Defeat(gameController.gameVars);
     }
 
@@ -85,6 +84,11 @@ public class WokRabbit : MonoBehaviour
         wokJumper.OnCollision -= WokJumper_OnCollision;
         gameController.gameSession.OnStateStart -= GameSession_OnStateStart;
         wokJumper.OnHitGround -= WokJumper_OnHitGround;
+        gameController.itemsModel.OnHitFitRabbit -= ItemsModel_OnHitEnemy;
+        gameController.itemsModel.OnHitTurtle -= ItemsModel_OnHitEnemy;
+        gameController.itemsModel.OnHitSpider -= ItemsModel_OnHitEnemy;
+        gameController.itemsModel.OnHitHangingSpider -= ItemsModel_OnHitEnemy;
+        gameController.itemsModel.OnHitPrairieDog -= ItemsModel_OnHitEnemy;
     }
 
     void GameSession_OnStateStart(GameStateID state, object[] args)

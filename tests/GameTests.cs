@@ -2,20 +2,13 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 using static SceneKit;
 
 // A run of the Game scene: the Hermite path, the chained terrain modules, patterns and pools, and the rabbit's
 // collisions reaching ItemsModel.
 public class GameTests
 {
-    // Home after start-up, Play, and the run under way.
-    static GameController Play()
-    {
-        GameRun.Launch("Splash");
-        GameRun.Do("wait 20", "click MainMenu/PlayButton", "wait 5");
-        return GameRun.Get<GameController>("GameController");
-    }
-
     static TerrainPath Terrain(Vector3 position, params float[] xy)
     {
         GameObject obj = Obj("Terrain");
@@ -29,21 +22,12 @@ public class GameTests
         return Add<TerrainPath>(obj);
     }
 
-    // An item of the group placed at an offset from the rabbit, in sequence coordinates.
     static OverallPoolPattern Pattern(string group, params ItemInfo[] items)
     {
         OverallPoolPattern pattern = new GameObject("Pattern").AddComponent<OverallPoolPattern>();
         pattern.poolsGroupID = group;
         pattern.itemsInfo = new List<ItemInfo>(items);
         return pattern;
-    }
-
-    static TerrainSequenceTraveler Place(string group, GameController game, float along, float height)
-    {
-        TerrainSequenceTraveler item = ItemsSource.Get().GetPoolsGroup(group).GetObject().Traveler;
-        PathVector rabbit = game.wokRabbit.wokJumper.terrainSequenceTraveler.GetPositionInSequence();
-        item.SetPositionInSequence(new PathVector(rabbit.tangentValue + along, rabbit.normalValue + height));
-        return item;
     }
 
     [Fact]
@@ -54,8 +38,8 @@ public class GameTests
         Assert.Equal(GameStateID.Playing, game.gameSession.CurrentState);
         AppVars appVars = AppModel.Get().appVars;
         int bankBeforeRun = appVars.BankCoins - game.gameVars.CoinsCollected();
-        float distance = game.gameVars.Distance, speed = game.wokRabbit.Speed;
         PathKinematics rabbit = game.wokRabbit.wokJumper.pathKinematics;
+        float distance = game.gameVars.Distance, speed = rabbit.pathVelocity.tangentValue;
 
         GameRun.Do("press", "wait 0.3");
         Assert.True(rabbit.PathTransform.PathPosition.normalValue > 3f);
@@ -67,7 +51,7 @@ public class GameTests
         game.powerUpsModel.SetInvincibility();
         GameRun.Do("wait 30");
         Assert.True(game.gameVars.Distance > distance + 500f);
-        Assert.True(game.wokRabbit.Speed > speed && game.wokRabbit.Speed < game.wokRabbit.maxSpeed);
+        Assert.True(rabbit.pathVelocity.tangentValue > speed && rabbit.pathVelocity.tangentValue < game.wokRabbit.maxSpeed);
         Assert.NotEqual("Meadow", rabbit.PathTransform.Path.name);
         Assert.True(game.gameVars.CoinsPickedUpThisRun > 0);
         Assert.Equal(bankBeforeRun + game.gameVars.CoinsCollected(), appVars.BankCoins);
@@ -192,7 +176,7 @@ public class GameTests
         FitRabbit below = Place("FitRabbit", game, 0f, -2f).GetComponent<FitRabbit>();
         GameRun.Do("wait 0.05");
         Assert.Equal(new[] { "crush", "coins" }, events);
-        Assert.True(below.IsDefeated);
+        Assert.False(below.GetComponent<Collider2D>().enabled);
         Assert.Equal(game.wokRabbit.wokJumper.jumpVelocity, game.wokRabbit.wokJumper.pathKinematics.pathVelocity.normalValue);
 
         Place("Turtle", game, 2f, 0f);

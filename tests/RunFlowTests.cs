@@ -2,26 +2,12 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 
-// The run's flow through the Game scene's screens: tutorial, start power-up offer, pause, defeat, continue, results
-// and power-ups.
+// The run's flow through the Game scene's screens: tutorial, start power-up offer, pause, defeat, continue, results,
+// power-ups, and the scene loads that replay and home start.
 public class RunFlowTests
 {
-    static GameController Play(bool newFolder = true)
-    {
-        GameRun.Launch("Splash", newFolder);
-        GameRun.Do("wait 20", "click MainMenu/PlayButton", "wait 5");
-        return GameRun.Get<GameController>("GameController");
-    }
-
-    // An item of the group beside the rabbit, as GameTests places them.
-    static void Place(string group, GameController game, float along, float height, int pool = 0)
-    {
-        TerrainSequenceTraveler item = ItemsSource.Get().GetPoolsGroup(group).pools[pool].Get().GetComponent<TerrainSequenceTraveler>();
-        PathVector rabbit = game.wokRabbit.wokJumper.terrainSequenceTraveler.GetPositionInSequence();
-        item.SetPositionInSequence(new PathVector(rabbit.tangentValue + along, rabbit.normalValue + height));
-    }
-
     static bool Shown(string path)
     {
         return GameRun.Find(path).activeInHierarchy;
@@ -33,7 +19,7 @@ public class RunFlowTests
         GameController game = Play();
         AppVars appVars = AppModel.Get().appVars;
         appVars.BankCoins = 50;
-        Place("PrairieDog", game, 2f, 0f);
+        Place("FitRabbit", game, 2f, 0f);
         GameRun.Do("wait 0.1");
         Assert.Equal(GameStateID.BeingDefeated, game.gameSession.CurrentState);
         GameRun.Do("wait 2");
@@ -51,9 +37,12 @@ public class RunFlowTests
         Assert.True(GameRun.Find("GameSFX/Continue").GetComponent<AudioSource>().isPlaying);
         GameRun.Do("wait 2");
         Assert.Equal(GameStateID.Playing, game.gameSession.CurrentState);
+        // The jogger that downed the rabbit, still ahead of it, hits it no more.
+        GameRun.Do("wait 1");
+        Assert.Equal(GameStateID.Playing, game.gameSession.CurrentState);
 
         // No continue left: the fall ends the run, and the results count up its distance, a new best.
-        GameRun.Do("wait 3");
+        GameRun.Do("wait 2");
         game.gameVars.continuesUsed = 3;
         Place("PrairieDog", game, 2f, 0f);
         string log = GameRun.Do("wait 3");
@@ -87,23 +76,51 @@ public class RunFlowTests
     }
 
     [Fact]
+    public void ReplayFromPauseReloadsTheGameSpendingALifeOrAsksForTheUnlockAndHomeGoesAway()
+    {
+        GameController game = Play();
+        AppVars appVars = AppModel.Get().appVars;
+        int lives = appVars.Lives;
+        string log = GameRun.Do("key P", "click GameCanvas/PauseScreen/ReplayButton", "wait 1");
+        Assert.Contains("Resetting: Start", log);
+        Assert.NotSame(game, GameController.Get());
+        Assert.Equal(lives - 1, appVars.Lives);
+
+        // No lives left: the unlock request opens and the run stays.
+        appVars.Lives = 0;
+        game = GameController.Get();
+        log = GameRun.Do("key P", "click GameCanvas/PauseScreen/ReplayButton", "wait 1");
+        Assert.Equal(AppSessionID.RequestingUnlock, AppModel.Get().appSession.CurrentState);
+        Assert.DoesNotContain("Resetting: Start", log);
+        Assert.Same(game, GameController.Get());
+
+        log = GameRun.Do("click AppCanvas/UnlockRequest/CloseButton", "click GameCanvas/PauseScreen/HomeButton", "wait 1");
+        Assert.Contains("GoingAway: Start", log);
+        Assert.Equal("Home", Engine.ActiveScene);
+    }
+
+    [Fact]
     public void AFreezerBoxFreezesTheEnemiesForItsDuration()
     {
         GameController game = Play();
+        // Upgraded to 3 s, the freeze ends before the rabbit reaches the enemy ahead.
+        game.powerUpsModel.SetPowerUpUpgrade(PowerUpID.EnemiesFreezer, 3f);
         Place("PowerUpBox", game, 0.5f, 0.5f, 2);
         GameRun.Do("wait 0.1");
         Assert.Equal(PowerUpID.EnemiesFreezer, game.powerUpsModel.CurrentState);
         Assert.True(Shown("GameCanvas/PowerUpsHUD"));
-        float duration = game.powerUpsModel.GetState(PowerUpID.EnemiesFreezer).stateDuration;
-        GameRun.Do("wait " + (duration - 1f));
+        GameRun.Do("wait 2");
         AbstractEnemy[] enemies = Object.FindObjectsOfType<AbstractEnemy>();
         Assert.NotEmpty(enemies);
-        Assert.All(enemies, enemy => Assert.True(enemy.IsFrozen));
+        Vector3[] at = enemies.Select(enemy => enemy.transform.position).ToArray();
+        GameRun.Do("wait 0.8");
+        Assert.Equal(at, enemies.Select(enemy => enemy.transform.position));
 
-        GameRun.Do("wait 2");
+        GameRun.Do("wait 0.7");
         Assert.Equal(PowerUpID.NoPowerUp, game.powerUpsModel.CurrentState);
         Assert.False(Shown("GameCanvas/PowerUpsHUD"));
-        Assert.All(enemies, enemy => Assert.False(enemy.IsFrozen));
+        GameRun.Do("wait 0.5");
+        Assert.NotEqual(at, enemies.Select(enemy => enemy.transform.position));
     }
 
     [Fact]
@@ -113,8 +130,7 @@ public class RunFlowTests
         Assert.Contains("FTUE: Start", GameRun.Log);
         Assert.True(AppModel.Get().ftue.introComplete);
 
-        GameRun.Launch("Splash", false);
-        GameRun.Do("wait 20");
+        LaunchHome(false);
         ConsumablePowerUpModel doubler = AppModel.Get().storeModel.GetConsumablePowerUp("CoinsDoubler");
         doubler.AvailableQuantity = 1;
         GameRun.Do("click MainMenu/PlayButton", "wait 1");
