@@ -12,10 +12,7 @@ public class SandboxTests
     public void SwipeUpShowsNinetyAndMultitonsAnswerByName()
     {
         GameRun.Launch("Sandbox");
-        Input.SetTouches(new Touch { position = new Vector2(100, 100), phase = TouchPhase.Began });
-        Engine.Frame();
-        Input.SetTouches(new Touch { position = new Vector2(100, 200), phase = TouchPhase.Moved });
-        Engine.Frame();
+        GameRun.Do("touch Began 100 100", "touch Moved 100 200");
         Assert.Equal("90", GameRun.Get<Text>("Swipe/Angle").text);
         string log = GameRun.Do("click Multiton/X1", "click Multiton/Y");
         Assert.Equal(new[] { "multi-x", "multi-y" }, log.Split('\n', StringSplitOptions.RemoveEmptyEntries));
