@@ -68,11 +68,8 @@ namespace UnityEngine
             }
             foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type req in new Type[] { rc.m_Type0, rc.m_Type1 })
-                {
-                    if (req == null || req.IsInterface || req.IsAbstract) continue;
-                    if (GetComponent(req) == null) AddComponent(req);
-                }
+                if (rc.m_Type0.IsInterface || rc.m_Type0.IsAbstract) continue;
+                if (GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
             }
             Component c = (Component)Activator.CreateInstance(componentType, true);
             c.gameObjectRef = this;
