@@ -72,8 +72,7 @@ public static class Host
                     Engine.Frame();
                     return "";
                 case "click":
-                    Click(Object(words[1]));
-                    return "";
+                    return Click(Object(words[1])) ? "" : "click: " + words[1] + " is not active, nothing clicked";
                 case "toggle":
                     Object(words[1]).GetComponent<Toggle>().isOn = words[2] == "on";
                     return "";
@@ -117,13 +116,19 @@ public static class Host
         return found;
     }
 
-    // A pointer click as the event system delivers it: to every IPointerClickHandler of the object.
-    public static void Click(GameObject target)
+    // A pointer click as the event system delivers it: to every IPointerClickHandler of an active object; an inactive
+    // one can't be clicked (false).
+    public static bool Click(GameObject target)
     {
+        if (!target.activeInHierarchy)
+        {
+            return false;
+        }
         foreach (IPointerClickHandler handler in target.GetComponents<IPointerClickHandler>())
         {
             handler.OnPointerClick(new PointerEventData());
         }
+        return true;
     }
 
     static Component Component(GameObject target, string typeName)
@@ -142,14 +147,14 @@ public static class Host
     }
 
     // `Component.Method`: invokes the method the way a UnityEvent of a scene does and returns its result: a public
-    // method, not a property accessor, with at most one argument (a trailing params array stays empty).
+    // method or property setter (set_Name), not a getter, with at most one argument (a trailing params array stays empty).
     public static object Call(GameObject target, string member, params string[] args)
     {
         int dot = member.IndexOf('.');
         Component component = Component(target, member.Substring(0, dot));
         string name = member.Substring(dot + 1);
         MethodInfo method = args.Length > 1 ? null : component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-            .FirstOrDefault(m => m.Name == name && !m.IsSpecialName && (m.GetParameters().Length == args.Length || (m.GetParameters().Length == args.Length + 1
+            .FirstOrDefault(m => m.Name == name && (!m.IsSpecialName || name.StartsWith("set_")) && (m.GetParameters().Length == args.Length || (m.GetParameters().Length == args.Length + 1
                 && m.GetParameters().Last().IsDefined(typeof(ParamArrayAttribute), false))));
         if (method == null)
         {

@@ -711,7 +711,8 @@ class GlobalVars : MonoBehaviour
 		// Deal rotation uses the same whole-second arithmetic as the lives refill. With
 		// DealRotationHours at 8 the period is 28800 seconds, so 70000 elapsed seconds adds 2 to
 		// NumberOfDealSkips. The comparison is strict, so exactly one full period adds nothing.
-		// DealDay itself is not moved here, and NumberOfDealSkips is added to rather than reset.
+		// DealDay itself is not moved here, and NumberOfDealSkips is added to rather than reset: the deals screen
+		// (DealsUIController) moves the selection on, clears the skips and restarts the period.
 		long DealSecondsMax = DealRotationHours * 60 * 60;
 		DateTime d1now = System.DateTime.Now;
 		long DealSecondsDiff = d1now.Ticks - DealDay.Ticks;

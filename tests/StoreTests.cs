@@ -224,4 +224,40 @@ public class StoreTests
         LaunchHome(newFolder: false);
         Assert.Equal(3, Vars.Lives);
     }
+
+    [Fact]
+    public void APaidDealMovesTheSelectionOnPassingOverSkippedDeals()
+    {
+        LaunchHome();
+        GameRun.Get<DealsModel>("AppModel/DealsModel").deals[1].SkipThisDeal = true;
+        GameRun.Do("click MainMenu/StoreButton", "click AppCanvas/Store/DealsButton");
+        Paid("click AppCanvas/DealsStore/BuyButton", "wait 1");
+        GameRun.Do("click AppCanvas/DealResponse/OkButton", "wait 1");
+        Assert.Equal(AppSessionID.DealsMenu, State);
+        Assert.Equal("$4.99", Text("AppCanvas/DealsStore/PriceText"));
+        Assert.False(GlobalVars.Instance.GoToNextDeal);
+
+        // Past the last deal the selection wraps around to the first.
+        Paid("click AppCanvas/DealsStore/BuyButton", "wait 1");
+        GameRun.Do("click AppCanvas/DealResponse/OkButton", "wait 1");
+        Assert.Equal("$1.99", Text("AppCanvas/DealsStore/PriceText"));
+    }
+
+    [Fact]
+    public void DealPeriodsPassedSinceTheLastLaunchMoveTheDealAndRestartItsTime()
+    {
+        LaunchHome();
+        // Nine hours ago at eight hours a deal: one period.
+        PlayerPrefs.SetString("lastDealString", DateTime.Now.AddHours(-9).ToString("G"));
+
+        LaunchHome(newFolder: false);
+        GameRun.Do("click MainMenu/StoreButton", "click AppCanvas/Store/DealsButton", "wait 1");
+        Assert.Equal("$2.99", Text("AppCanvas/DealsStore/PriceText"));
+        Assert.Matches(@"^(08:00:00|07:59:\d\d)$", Text("AppCanvas/DealsStore/TimeLeftText"));
+
+        // The new selection and period are kept.
+        LaunchHome(newFolder: false);
+        GameRun.Do("click MainMenu/StoreButton", "click AppCanvas/Store/DealsButton", "wait 1");
+        Assert.Equal("$2.99", Text("AppCanvas/DealsStore/PriceText"));
+    }
 }

@@ -126,13 +126,14 @@ public static partial class HomeScene
         upgradesClose.onClick.AddListener(upgrades.OnCloseButtonClick);
         upgradesClose.onClick.AddListener(backButton.SetStore);
 
-        // Deals store: the selected deal, and its buy button
+        // Deals store: the selected deal, its time left, and its buy button
         GameObject dealsScreen = Screen(canvas, "DealsStore", AppSessionID.DealsMenu);
         Label(dealsScreen, "Title", "Deals");
         DealsUIController deals = Add<DealsUIController>(dealsScreen);
         deals.DealImage = Add<Image>(Obj("DealImage", dealsScreen));
         deals.offerText = Label(dealsScreen, "OfferText");
         deals.priceText = Label(dealsScreen, "PriceText");
+        deals.timeLeftText = Label(dealsScreen, "TimeLeftText");
         MenuButton(dealsScreen, "BuyButton", "Buy").onClick.AddListener(deals.OnBuyButtonClick);
         MenuButton(dealsScreen, "CloseButton", "Close", "Back").onClick.AddListener(session.CloseDealsStore);
 
