@@ -64,7 +64,7 @@ public class AchievementUIController : MonoBehaviour, ISelectHandler, IDeselectH
         nameText.text = MyModel.GetStepName();
         // A zero count shows the goal text, so no progress numbers appear before any progress
         // exists.
-        if(MyModel.TotalCount == 0)
+        if(MyModel.TotalCount == 0 && !MyModel.Achieved)
         {
           descriptionText.text = MyModel.GetNotCompletedDescription();
         }
@@ -100,12 +100,10 @@ public class AchievementUIController : MonoBehaviour, ISelectHandler, IDeselectH
       // Clicks count only when a reward is waiting to be collected.
       if(MyModel.Achieved)
       {
-        MonoSingleton<AppModel>.Get().achievementsModel.CollectAchievement(MyModel.AchType);
-        // The step name and reward are read after collecting, so analytics report the values once
-        // collection has run.
-        UpdateUI();
-
+        // The step name and reward are read before collecting moves the achievement on to its next step.
         GoogleAnalyticsController.reportAchievementCollected(MyModel.GetStepName(),MyModel.GetReward());
+        MonoSingleton<AppModel>.Get().achievementsModel.CollectAchievement(MyModel.AchType);
+        UpdateUI();
       }
     }
 

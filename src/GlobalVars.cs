@@ -548,11 +548,10 @@ class GlobalVars : MonoBehaviour
 			SERVERFOLDER = "debug/";
 		}
 
-		// create singleton
-	    _instance = this;
-
 	    if (!created) 
 	    {
+	      // create singleton
+	      _instance = this;
 	      // ensure data object persists across scenes
 	      DontDestroyOnLoad(gameObject);
 	      created = true;
@@ -784,7 +783,7 @@ class GlobalVars : MonoBehaviour
 	{
 		string DataUrl = datafilebaseurl;
 		DataUrl += SERVERFOLDER;
-		DataUrl = DataUrl + datafilename + ".txt";
+		DataUrl = DataUrl + datafilename;
 		return DataUrl;
 	}
 

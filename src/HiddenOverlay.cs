@@ -31,9 +31,7 @@ public class HiddenOverlay : AbstractHiddenUI
 	{
 		if (image == null) {
 			image = GetComponent<Image> ();
-			// The color is captured only on the first call, so the fade always scales the alpha
-			// the Image had then.
-			originalColor = image.color;
+			// The fade always scales the alpha of the serialized original color.
 			currentColor = originalColor;
 		}
 		return image;

@@ -19,6 +19,7 @@ public class PauseUIController : MonoBehaviour
 
     AppModel appModel;
     bool initialized;
+    Coroutine updateSFXVolumeCoroutine;
 
     void Awake()
     {
@@ -194,10 +195,14 @@ public class PauseUIController : MonoBehaviour
     {
         if (toggleOn)
         {
-            StartCoroutine(_UpdateSFXVolume(-80f, 0.3f));
+            updateSFXVolumeCoroutine = StartCoroutine(_UpdateSFXVolume(-80f, 0.3f));
         }
         else
         {
+            if (updateSFXVolumeCoroutine != null)
+            {
+                StopCoroutine(updateSFXVolumeCoroutine);
+            }
             appModel.settings.SFXVolume = 0f;
             appModel.settings.Save();
         }

@@ -69,13 +69,19 @@ public class PersistentData : MonoBehaviour
             {
                 BinaryFormatter formatter = new BinaryFormatter();
                 FileStream fileStream = File.Open(path, FileMode.Open);
-                object graph = formatter.Deserialize(fileStream);
-                if (debug)
+                try
                 {
-                    Debug.LogFormat("Loading data at \"{0}\":\n{1}", dataFileName, graph);
+                    object graph = formatter.Deserialize(fileStream);
+                    if (debug)
+                    {
+                        Debug.LogFormat("Loading data at \"{0}\":\n{1}", dataFileName, graph);
+                    }
+                    GetTarget().SetSerializableGraph(graph);
                 }
-                GetTarget().SetSerializableGraph(graph);
-                fileStream.Close();
+                finally
+                {
+                    fileStream.Close();
+                }
                 return true;
             }
             else

@@ -175,6 +175,10 @@ public class SFXManager : MonoMultiton<SFXManager>
         {
             for (int i = 0; i < sources.Length; i++)
             {
+                if (fadeOutCoroutines.ContainsKey(i))
+                {
+                    manager.StopCoroutine(fadeOutCoroutines[i]);
+                }
                 fadeOutCoroutines[i] = manager.StartCoroutine(_AnimateVolume(i, sources[i], 0f, duration));
             }
             return this;

@@ -42,6 +42,7 @@ public class SceneLoader : MonoSingleton<SceneLoader>
         {
             OnLoadStart();
         }
+        SceneManager.sceneLoaded += SceneManager_sceneLoaded;
         asyncOperation = SceneManager.LoadSceneAsync(sceneName);
         asyncOperation.allowSceneActivation = autoActivate;
         while(asyncOperation.progress < 0.9f)
@@ -56,8 +57,6 @@ public class SceneLoader : MonoSingleton<SceneLoader>
         {
             OnLoadComplete(autoActivate);
         }
-
-        SceneManager.sceneLoaded += SceneManager_sceneLoaded;
     }
 
     void SceneManager_sceneLoaded(Scene arg0, LoadSceneMode arg1)

@@ -14,6 +14,7 @@ public class SettingsUIController : MonoBehaviour
     public Button PlayButton;
     public Text VersionText;
 	private AppModel appModel;
+	Coroutine updateSFXVolumeCoroutine;
 
 	void Awake()
 	{
@@ -82,11 +83,15 @@ public class SettingsUIController : MonoBehaviour
 		// drops.
 		if (toggleOn)
         {
-            StartCoroutine(_UpdateSFXVolume(-80, .3f));
+            updateSFXVolumeCoroutine = StartCoroutine(_UpdateSFXVolume(-80, .3f));
             GlobalVars.Instance.soundsOn = false;
         }
         else
         {
+            if (updateSFXVolumeCoroutine != null)
+            {
+                StopCoroutine(updateSFXVolumeCoroutine);
+            }
             appModel.settings.SFXVolume = 0;
             GlobalVars.Instance.soundsOn = true;
         }

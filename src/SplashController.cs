@@ -176,7 +176,6 @@ public class SplashController : MonoBehaviour
 
     void GotoMainMenu()
     {
-        GoogleAnalyticsController.reportLaunchAppEvent();
         StartCoroutine(GoHome(duration));
     }
 

@@ -132,7 +132,7 @@ public class StoreModel : MonoSingleton<StoreModel>, ISavableGraph
 
     [SerializeField]
     [Inspect("ChooseConsumablePowerUpsColor")]
-    [Tab(StoreModelTabs.Skins)]
+    [Tab(StoreModelTabs.Consumables)]
     Color consumablePowerUpsColor;
 
     /// <summary>

@@ -46,6 +46,16 @@ public class GameTests
         GameRun.Do("release", "wait 1.5");
         Assert.True(rabbit.IsGrounded);
 
+        // The jet faded out twice and played again before the second fade ends keeps playing.
+        SFXManager sfx = GameRun.Get<SFXManager>("GameSFX");
+        sfx.FadeOutSFX("VerticalJet");
+        GameRun.Do("wait 0.1");
+        sfx.FadeOutSFX("VerticalJet");
+        GameRun.Do("wait 0.15");
+        sfx.PlaySFX("VerticalJet");
+        GameRun.Do("wait 0.2");
+        Assert.True(GameRun.Find("GameSFX/VerticalJet").GetComponent<AudioSource>().isPlaying);
+
         // Invincible, the ride is not ended by a side hit.
         game.powerUpsModel.GetState(PowerUpID.Invincibility).SetDuration(60f);
         game.powerUpsModel.SetInvincibility();

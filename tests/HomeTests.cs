@@ -38,7 +38,8 @@ public class HomeTests
         AchievementNewModel first = achievements.AchievementList[0];
         int reward = first.GetReward();
         achievements.IncrementAchievement(first.AchType, first.AchievementSteps[0].Goal);
-        GameRun.Do("click MainMenu/AchievementsButton", "wait 1", "click AppCanvas/Achievements/ScrollView/Content/Achievement(Clone)", "wait 1");
+        string log = GameRun.Do("click MainMenu/AchievementsButton", "wait 1", "click AppCanvas/Achievements/ScrollView/Content/Achievement(Clone)", "wait 1");
+        Assert.Contains("Analytics: reportAchievementCollected " + first.AchievementSteps[0].StepName + ", " + reward, log);
         Assert.Equal(reward, GameRun.Get<AppVars>("AppModel/AppVars").BankCoins);
         Assert.True(Shown("AppCanvas/Achievements/EarnedTrophy"));
         Assert.Equal(1, first.CurrentLevel);

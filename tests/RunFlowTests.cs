@@ -97,6 +97,7 @@ public class RunFlowTests
         log = GameRun.Do("click AppCanvas/UnlockRequest/CloseButton", "click GameCanvas/PauseScreen/HomeButton", "wait 1");
         Assert.Contains("GoingAway: Start", log);
         Assert.Equal("Home", Engine.ActiveScene);
+        Assert.True(ButtonSelectorController.Instance != null);
     }
 
     [Fact]

@@ -23,6 +23,12 @@ public class StartupTests
         Assert.Equal("PermanentCoinsDoubler", vars.deals[2].PermanentIndex);
         Assert.Equal("FreeCoins", vars.Promo.PromoAction);
         Assert.True(File.Exists(Path.Combine(GameRun.DataPath, "deal01.png")));
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(log, "Analytics: reportLaunchAppEvent"));
+
+        // A scene that spawns another GlobalVars leaves the kept one in place.
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Splash");
+        GameRun.Do("wait 0.1");
+        Assert.Same(vars, GlobalVars.Instance);
 
         // A later launch in the same folder loads the saved state and the saved images.
         GameRun.Launch("Splash", false);
