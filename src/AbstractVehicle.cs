@@ -92,13 +92,14 @@ public abstract class AbstractVehicle : MonoBehaviour{
 	/// <param name="gameController">Game controller.</param>
 	public virtual void Init(GameController gameController) {
 
+		this.gameController = gameController;
 		//We are interested in listen to game states.
 		gameController.gameSession.OnStateStart += GameSession_OnStateStart;
 
 		//We are interested in listen to player input.
 		gameController.playerInput.OnPress += PlayerInput_OnPress;
-		// Init must run before OnDestroy, since the unsubscribe there reads gameController, which
-		// Init is expected to receive.
+		// Init must run before OnDestroy, since the unsubscribe there reads the gameController that
+		// Init stores.
 		gameController.playerInput.OnRelease += PlayerInput_OnRelease;
 
 	}

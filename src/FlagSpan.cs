@@ -21,10 +21,9 @@ public class FlagSpan
     public float StopTime { get { return stopTime; } }
 
     /// <summary>
-    /// While raised this is seconds since Start; once stopped it returns the stop timestamp, not a
-    /// duration.
+    /// While raised this is seconds since Start; once stopped it is the span from start to stop.
     /// </summary>
-    public float ElapsedTime { get { return flagValue ? Time.time - startTime : stopTime; } }
+    public float ElapsedTime { get { return flagValue ? Time.time - startTime : stopTime - startTime; } }
 
 
 

@@ -139,9 +139,8 @@ public class HermitePath : AbstractPath
             float segmentLength = (verts[nextIndex] - verts[i]).magnitude;
 
             // The step count comes from the straight chord length, not the curve length, and
-            // truncates; a chord shorter than stepEstimatedDistance gets zero steps and so adds no
-            // distance.
-            int stepsTotal = (int)(segmentLength / stepEstimatedDistance);
+            // truncates; a chord shorter than stepEstimatedDistance still gets one step.
+            int stepsTotal = Mathf.Max(1, (int)(segmentLength / stepEstimatedDistance));
             hermiteSegmentsData[i].steps = new HermiteStepAB[stepsTotal];
 
             for (int j = 0; j < stepsTotal; j++)
@@ -312,7 +311,7 @@ public class HermitePath : AbstractPath
         float value = 0;
         // Near t = 0 on the first segment the point is treated as being before the start, and its
         // distance along the path is negative, measured on the straight start extension.
-        if (!isClosed && closestStep.segmentIndex == 0 && closestT < 0.001f)
+        if (!isClosed && closestStep.segmentIndex == 0 && closestT < 0.01f * closestStep.DeltaT)
         {
             // calculate position on initial kinematic segment
             closestStep = startTangentAB;
@@ -322,7 +321,7 @@ public class HermitePath : AbstractPath
             closestHermitePoint = (Vector2)startNormalAB.Interception(startTangentAB);
             value = -(closestHermitePoint - verts[0]).magnitude;
         }
-        else if (!isClosed && closestStep.segmentIndex == (segmentsTotal - 1) && closestT > 0.999f)
+        else if (!isClosed && closestStep.segmentIndex == (segmentsTotal - 1) && closestT > 1f - 0.01f * closestStep.DeltaT)
         {
             // calculate position on final kinematic segment
             closestStep = endTangentAB;
@@ -349,6 +348,9 @@ public class HermitePath : AbstractPath
         // The sign of the offset is taken from the angle between the step direction and the offset
         // vector, so points on the left come out positive, matching GetPosition.
         float sign = Mathf.Sign(MathfExtensions.SignedEulerAngle(closestStep.Forward, closestPoint.normalized));
+        // A point on the right gives the opposite offset, so both turn to keep the normal on the left.
+        normal *= sign;
+        tangent *= sign;
 
         float valueDistance = closestDistance * sign;
 

@@ -660,12 +660,12 @@ public class ItemsModel : MonoBehaviour
 
     public void CollideWithSurpriseBox(Collider2D surpriseBox)
     {
-        // The hit time is updated even when the hit is ignored, so repeated contact keeps pushing
-        // the window on; two hits 1.5 s apart with a 2 s interval means the second is dropped.
+        // Only a counted hit updates the hit time; two hits 1.5 s apart with a 2 s interval means
+        // the second is dropped.
         float elapsedTimeSinceLastHit = Time.time - lastSurpriseBoxHitTime;
-        lastSurpriseBoxHitTime = Time.time;
         if (elapsedTimeSinceLastHit > surpriseBoxHit_minInterval)
         {
+            lastSurpriseBoxHitTime = Time.time;
             surpriseBox.gameObject.SetActive(false);
 
             if (OnHitSurpriseBox != null)

@@ -25,21 +25,21 @@ public class ItemsSegment
 
 	#region IDataChanged implementation
 	/// <summary>
-	/// Order matters: the weights total must be recomputed after entries refresh, and the caches
-	/// are marked stale for the next inspector read.
+	/// Order matters: the valid-ID cache is marked stale before the entries refresh from it, and the
+	/// weights total must be recomputed after they refresh.
 	/// </summary>
 	public void DataChanged()
 	{
         if(patternEntries != null)
 		    foreach(var patter in patternEntries) patter.DataChanged();
         
+        validSegmentsIDsAreDirty = true;
         foreach(var weightedId in nextSegmentIDs)
         {
             weightedId.UpdateValidIDs(GetValidSegmentsIDs());
         }
         UpdateNextSegmentIDsTotalWeight();
 
-        validSegmentsIDsAreDirty = true;
         checkIfNextSegmentIDsAreValid = true;
 	}
 	#endregion

@@ -27,6 +27,8 @@ public static class JoystickHelper {
 		BBInput = new Dictionary<string, string> ();
 		// A first name that is empty counts as no controller.
 		if (Input.GetJoystickNames ().Length > 0 && Input.GetJoystickNames () [0] != string.Empty) {
+			useStickSpeed = true;
+			useSecondHit = true;
 			for (int i = 0; i < UnityEngine.Input.GetJoystickNames ().Length; i++) {
 				Debug.Log (UnityEngine.Input.GetJoystickNames () [i]);
 			}

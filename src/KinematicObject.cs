@@ -77,7 +77,7 @@ public class KinematicObject : MonoBehaviour
 			Vector3 pos = transform.position + speed * dt;
 			speed += acceleration * dt;
 
-			if (pos.y < ground) {
+			if (useGround && pos.y < ground) {
 				pos.y = ground;
 				// Resetting speed.y stops downward speed from building up while the object rests
 				// on the ground.

@@ -182,17 +182,17 @@ public class LinearAB
     {
         Vector2 intercept = Vector2.zero;
 
-        if (!this.IsVertical && !other.IsVertical)
+        if (!this.IsVertical && !other.IsVertical && this.Slope != other.Slope)
         {
             intercept.x = (other.YIntercept - this.YIntercept) / (this.Slope - other.Slope);
             intercept.y = (other.Slope * this.YIntercept - this.Slope * other.YIntercept) / (other.Slope - this.Slope);
         }
-        else if (other.IsVertical)
+        else if (other.IsVertical && !this.IsVertical)
         {
             intercept.x = other.VerticalX;
             intercept.y = this.GetY(intercept.x);
         }
-        else if (this.IsVertical)
+        else if (this.IsVertical && !other.IsVertical)
         {
             intercept.x = this.VerticalX;
             intercept.y = other.GetY(intercept.x);

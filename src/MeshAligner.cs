@@ -16,14 +16,16 @@ public class MeshAligner : MonoBehaviour
 	{
 		for (int i = 0; i < meshObjects.Length; i++) {
 
-			// Passing true also searches inactive children. If a mesh object has no MeshRenderer,
-			// mr is null.
+			// Passing true also searches inactive children. A mesh object with no MeshRenderer is
+			// skipped.
 			MeshRenderer mr = meshObjects [i].gameObject.GetComponentInChildren<MeshRenderer> (true);
+			if (mr == null) continue;
 			Bounds bounds = mr.bounds;
 
-			Vector3 newLocalPosition = meshObjects [i].position - bounds.center;
+			// The offset is in world space, so it moves the world position onto the parent's.
+			Vector3 newPosition = meshObjects [i].position + meshObjects [i].parent.position - bounds.center;
 
-			meshObjects [i].localPosition = newLocalPosition;
+			meshObjects [i].position = newPosition;
 
 
 

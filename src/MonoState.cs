@@ -121,8 +121,8 @@ public class MonoState<T_ID> : ComponentMonoBehaviour
                 switch (updateMode)
                 {
                     case UpdateMode.Normal:
-                        // Each branch adds one frame's worth of the chosen clock. Fixed adds
-                        // fixedDeltaTime once per rendered frame, not once per physics step.
+                        // Each branch adds one step's worth of the chosen clock. Fixed waits for
+                        // each physics step and adds fixedDeltaTime once per step.
                         stateTime += Time.deltaTime;
                         break;
                     case UpdateMode.Unscaled:
@@ -136,7 +136,7 @@ public class MonoState<T_ID> : ComponentMonoBehaviour
                         break;
                 }
             }
-            yield return null;
+            yield return updateMode == UpdateMode.Fixed ? new WaitForFixedUpdate() : null;
         }
         // Waits one extra frame after the duration is reached before choosing and requesting the
         // next state.

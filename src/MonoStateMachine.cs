@@ -123,10 +123,10 @@ public class MonoStateMachine<T_ID, TState> : MonoBehaviour where TState : MonoS
                 // OnDestroy.
                 states[i].OnRequestTransition += State_OnRequestTransition;
             }
-            _SetState(states[0]);
-            // Set after _SetState. If starting states[0] calls back into anything that runs
-            // Initialize, the loop and the start repeat.
+            // Set before _SetState, so starting states[0] may call back into anything that runs
+            // Initialize without repeating the loop and the start.
             initialized = true;
+            _SetState(states[0]);
         }
     }
 

@@ -203,7 +203,7 @@ public class MonoStateObserver<T_ID, T_State, T_StateMachine> : MonoBehaviour, I
                     time += Time.smoothDeltaTime;
                     break;
             }
-            yield return null;
+            yield return updateMode == UpdateMode.Fixed ? new WaitForFixedUpdate() : null;
         }
 
         startDelay = 0;

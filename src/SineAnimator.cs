@@ -51,7 +51,7 @@ public class SineAnimator : MonoBehaviour
         while (isAnimating)
         {
             time += Time.unscaledDeltaTime;
-            transform.localPosition = startPosition + direction * Mathf.Sin(time / cycleDuration * 2f * Mathf.PI);
+            transform.localPosition = startPosition + direction * amplitude * Mathf.Sin(time / cycleDuration * 2f * Mathf.PI);
             yield return null;
         }
         sineAnimation = null;

@@ -29,7 +29,7 @@ public class TerrainPath : MonoBehaviour {
 			bool closed = false;
 			// These fill modes produce a closed shape, so the path wraps from the last vertex back
 			// to the first.
-			if(terrain.fill == Ferr2DT_FillMode.FillBelow || terrain.fill == Ferr2DT_FillMode.FillOnlyClosed || terrain.fill == Ferr2DT_FillMode.InvertedClosed)
+			if(terrain.fill == Ferr2DT_FillMode.Closed || terrain.fill == Ferr2DT_FillMode.FillBelow || terrain.fill == Ferr2DT_FillMode.FillOnlyClosed || terrain.fill == Ferr2DT_FillMode.InvertedClosed)
 			{
 				closed = true;
 			}	

@@ -2,8 +2,8 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Drives Time.timeScale from game state, enemy hits and time power-ups; hit freezes and state
-/// changes overwrite any running animation value directly.
+/// Drives Time.timeScale from game state, enemy hits and time power-ups; hit freezes and pausing
+/// states cancel any running animation.
 /// </summary>
 public class TimeManagerController : MonoBehaviour {
 
@@ -138,17 +138,20 @@ public class TimeManagerController : MonoBehaviour {
 			// result screen.
 			Time.timeScale = 0;
 			CancelTimeScaleSchedule();
+			CancelTimeScaleAnimation();
 			break;
 		}
 	}
 	void ItemsModel_OnHitEnemy(GameObject gameObject)
 	{
 		// Hit-stop: freeze for 0.3 real seconds, then resume at the current gameplay scale.
+		CancelTimeScaleAnimation();
 		Time.timeScale = 0f;
 		ScheduleTimeScale(gameModel.powerUpsModel.GetGameplayTimeScale(), 0.3f);
 	}
 	void ItemsModel_OnHitSurpriseBox(GameObject gameObject)
 	{
+		CancelTimeScaleAnimation();
 		Time.timeScale = 0f;
 		ScheduleTimeScale(gameModel.powerUpsModel.GetGameplayTimeScale(), 0.3f);
 	}

@@ -120,6 +120,7 @@ public class WokJumper : AbstractVehicle
         set
         {
             decelerationEmission.enabled = value;
+            decelerationShield.gameObject.SetActive(value);
             decelerationEnabled = value;
         }
     }
@@ -718,6 +719,12 @@ public class WokJumper : AbstractVehicle
     {
         gameObject.SetActive(false);
         StopJumpOrGlide();
+        // Deactivation stops the boost, permission, early-jump and falling coroutines, so what
+        // they would end is ended here.
+        StopBoostJump();
+        StopBoostJumpPermission();
+        StopEarlyJumpPending();
+        StopJump();
     
     }
 

@@ -18,7 +18,9 @@ public class GameTests
         {
             path.pathVerts.Add(new Vector2(xy[i], xy[i + 1]));
         }
-        Add<Ferr2DT_PathTerrain>(obj).smoothPath = true;
+        Ferr2DT_PathTerrain terrain = Add<Ferr2DT_PathTerrain>(obj);
+        terrain.smoothPath = true;
+        terrain.fill = Ferr2DT_FillMode.None;
         return Add<TerrainPath>(obj);
     }
 
@@ -73,23 +75,44 @@ public class GameTests
     public void HermitePathMapsDistancesToPositionsAndBack()
     {
         GameRun.Launch(null);
-        TerrainPath straight = null, hilly = null;
+        TerrainPath straight = null, hilly = null, shortEnds = null, ring = null;
         Engine.Building(() =>
         {
             straight = Terrain(Vector3.zero, 0, 0, 10, 0, 20, 0, 30, 0);
             hilly = Terrain(new Vector3(100f, 50f, 0f), 0, 0, 10, 4, 20, 0, 30, -4, 40, 0);
+            shortEnds = Terrain(new Vector3(0f, -50f, 0f), 0, 0, 4, 0, 14, 0, 14.5f, 0, 18, 0);
+            ring = Terrain(new Vector3(200f, 0f, 0f), 0, 0, 10, 0, 10, 10, 0, 10);
+            ring.GetComponent<Ferr2DT_PathTerrain>().fill = Ferr2DT_FillMode.Closed;
         });
         Engine.Frame();
         Assert.Equal(30f, straight.TotalDistance, 3);
         Assert.InRange(hilly.TotalDistance, 43.1f, 48f);
 
-        Vector2 tangent, normal;
+        Vector2 tangent, normal, pathTangent, pathNormal;
         foreach (PathVector position in new[] { new PathVector(5f, 0f), new PathVector(17f, 2f), new PathVector(33f, -1f) })
         {
-            PathVector back = hilly.GetPathPosition(hilly.GetPosition(position), out tangent, out normal);
+            PathVector back = hilly.GetPathPosition(hilly.GetPosition(position, out pathTangent, out pathNormal), out tangent, out normal);
             Assert.Equal(position.tangentValue, back.tangentValue, 1);
             Assert.Equal(position.normalValue, back.normalValue, 1);
+            // On either side, the normal points left and the tangent forward, as GetPosition gives them.
+            if (position.normalValue != 0f)
+            {
+                Assert.True((normal - pathNormal).magnitude < 0.1f && (tangent - pathTangent).magnitude < 0.1f);
+            }
         }
+
+        // Short end segments still reach before the start and past the end; a chord under a unit still has its length.
+        Assert.Equal(-2f, shortEnds.GetPathPosition(new Vector3(-2f, -50f, 0f), out tangent, out normal).tangentValue, 1);
+        Assert.Equal(shortEnds.TotalDistance + 2f, shortEnds.GetPathPosition(new Vector3(20f, -50f, 0f), out tangent, out normal).tangentValue, 1);
+        Assert.InRange(shortEnds.TotalDistance, 17.9f, 19f);
+
+        // A closed fill wraps the path from the last vertex back to the first.
+        Assert.InRange(ring.TotalDistance, 38f, 44f);
+        Assert.True(((Vector2)ring.GetPosition(new PathVector(ring.TotalDistance - 0.01f, 0f)) - new Vector2(200f, 0f)).magnitude < 0.1f);
+
+        // Parallel lines, vertical ones too, have no interception.
+        Assert.Null(new LinearAB(new Vector2(0f, 0f), new Vector2(1f, 1f)).Interception(new LinearAB(new Vector2(0f, 1f), new Vector2(1f, 2f))));
+        Assert.Null(new LinearAB(new Vector2(0f, 0f), new Vector2(0f, 1f)).Interception(new LinearAB(new Vector2(2f, 0f), new Vector2(2f, 1f))));
     }
 
     [Fact]

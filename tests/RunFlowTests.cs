@@ -76,6 +76,16 @@ public class RunFlowTests
     }
 
     [Fact]
+    public void ATimePowerUpsScaleAnimationStopsWithThePause()
+    {
+        GameController game = Play();
+        game.powerUpsModel.DecelerateTime();
+        GameRun.Do("wait 0.1", "key P", "wait 0.5");
+        Assert.Equal(GameStateID.Paused, game.gameSession.CurrentState);
+        Assert.Equal(0f, Time.timeScale);
+    }
+
+    [Fact]
     public void ReplayFromPauseReloadsTheGameSpendingALifeOrAsksForTheUnlockAndHomeGoesAway()
     {
         GameController game = Play();

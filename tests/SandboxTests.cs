@@ -65,6 +65,7 @@ public class SandboxTests
         flag.Start(0.5f, () => stopped = true);
         Engine.Run(0.6f);
         Assert.True(stopped);
+        Assert.Equal(0.5f, flag.ElapsedTime, 2);
     }
 
     [Fact]
@@ -108,6 +109,25 @@ public class SandboxTests
         Transform[] active = objects.Where(o => o.gameObject.activeSelf).OrderBy(o => o.position.x).ToArray();
         Assert.Equal(new[] { 0f, 30f, 60f, 90f, 120f }, active.Select(o => o.position.x));
         Assert.Equal(new[] { "Hill", "Tree", "Hill", "Tree", "Hill" }, active.Select(o => o.name.Replace("(Clone)", "")));
+
+        // Without the ground, the runner falls below it.
+        KinematicObject runner = GameRun.Get<KinematicObject>("Runner");
+        runner.useGround = false;
+        runner.acceleration = new Vector3(0f, -10f, 0f);
+        Engine.Run(1f);
+        Assert.True(runner.transform.position.y < -4f);
+    }
+
+    [Fact]
+    public void JoystickHelperMapsAControllerConnectedAfterAKeyboardStart()
+    {
+        GameRun.Launch("Sandbox");
+        Input.SetJoystickNames();
+        Assert.False(JoystickHelper.SetupInputs());
+        Input.SetJoystickNames("Controller (XBOX 360 For Windows)");
+        Assert.True(JoystickHelper.SetupInputs());
+        Assert.Equal("Joy1_Horizontal_6thAxis", JoystickHelper.BBInput["Speed"]);
+        Assert.True(JoystickHelper.useSecondHit);
     }
 
     [Fact]

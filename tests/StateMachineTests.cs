@@ -70,6 +70,14 @@ public class StateMachineTests
         Assert.Equal(GameStateID.Resuming, session.CurrentState);
         Engine.Run(0.2f);
         Assert.Equal(GameStateID.Playing, session.CurrentState);
+
+        // In fixed mode the duration counts fixed steps (0.02 s each), not frames.
+        session.GetState(GameStateID.Resuming).updateMode = UpdateMode.Fixed;
+        session.Resume();
+        Engine.Run(0.9f);
+        Assert.Equal(GameStateID.Resuming, session.CurrentState);
+        Engine.Run(0.2f);
+        Assert.Equal(GameStateID.Playing, session.CurrentState);
     }
 
     [Fact]

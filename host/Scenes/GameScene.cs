@@ -156,7 +156,6 @@ public static partial class GameScene
         traveler.modules = modules;
 
         T vehicle = Add<T>(obj);
-        vehicle.gameController = game;
         vehicle.pathTransform = pathTransform;
         vehicle.pathKinematics = kinematics;
         vehicle.terrainSequenceTraveler = traveler;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using static SceneKit;
 
-// The terrain of the Game scene: three hilly modules (Ferr2D paths with smoothPath on), the third an underground
+// The terrain of the Game scene: three hilly modules (open Ferr2D paths with smoothPath on), the third an underground
 // cave. Each starts and ends flat; the travelers chain them end to end at run time.
 public static partial class GameScene
 {
@@ -31,7 +31,9 @@ public static partial class GameScene
         {
             path.pathVerts.Add(new Vector2(i * step, heights[i]));
         }
-        Add<Ferr2DT_PathTerrain>(obj).smoothPath = true;
+        Ferr2DT_PathTerrain terrain = Add<Ferr2DT_PathTerrain>(obj);
+        terrain.smoothPath = true;
+        terrain.fill = Ferr2DT_FillMode.None;
         Add<TerrainPath>(obj);
         TerrainModule module = Add<TerrainModule>(obj);
         module.groups = new string[0];

@@ -60,7 +60,9 @@ public static class SandboxScene
         // A terrain path with a tester, a rider and a camera following the rider.
         GameObject terrain = Obj("Terrain");
         Add<Ferr2D_Path>(terrain).pathVerts = List(new Vector2(0, 0), new Vector2(20, 5), new Vector2(40, 0), new Vector2(60, -5), new Vector2(80, 0));
-        Add<Ferr2DT_PathTerrain>(terrain).smoothPath = true;
+        Ferr2DT_PathTerrain pathTerrain = Add<Ferr2DT_PathTerrain>(terrain);
+        pathTerrain.smoothPath = true;
+        pathTerrain.fill = Ferr2DT_FillMode.None;
         TerrainPath terrainPath = Add<TerrainPath>(terrain);
         GameObject tester = Obj("PathTester");
         tester.transform.position = new Vector3(20, 8, 0);

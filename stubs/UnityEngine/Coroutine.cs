@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's coroutine types: Coroutine, YieldInstruction, WaitForSeconds, WaitForSecondsRealtime,
-// CustomYieldInstruction and AsyncOperation, and the runner that resumes coroutines once a frame.
+// WaitForFixedUpdate, CustomYieldInstruction and AsyncOperation, and the runner that resumes coroutines once a frame
+// (and those waiting for a fixed step once each fixed step).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,6 +15,9 @@ namespace UnityEngine
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
+
+    // Waits for the next fixed step (Time.fixedDeltaTime of scaled time each).
+    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     // A yield instruction that is an enumerator: the coroutine waits while keepWaiting is true
     // (checked when yielded and then once a frame).
@@ -61,6 +65,7 @@ namespace UnityEngine
         object waitingFor;        // null: one frame; WaitForSeconds; Coroutine; AsyncOperation
         float resumeTime;
         int yieldFrame;
+        int yieldFixedStep;
         internal bool done;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
@@ -73,6 +78,9 @@ namespace UnityEngine
 
         bool Ready()
         {
+            bool fixedWait = waitingFor is WaitForFixedUpdate;
+            if (fixedWait != Coroutines.inFixedStep) return false;
+            if (fixedWait) return Coroutines.fixedSteps > yieldFixedStep;
             if (Time.frameCount <= yieldFrame) return false;
             if (waitingFor is WaitForSeconds) return Time.time >= resumeTime;
             Coroutine c = waitingFor as Coroutine;
@@ -125,6 +133,12 @@ namespace UnityEngine
                     waitingFor = op;
                     return;
                 }
+                if (y is WaitForFixedUpdate)
+                {
+                    waitingFor = y;
+                    yieldFixedStep = Coroutines.fixedSteps;
+                    return;
+                }
                 WaitForSeconds w = y as WaitForSeconds;
                 if (w != null)
                 {
@@ -147,6 +161,9 @@ namespace UnityEngine
     internal static class Coroutines
     {
         static List<Coroutine> running = new List<Coroutine>();
+        static float fixedTimeDue;
+        internal static int fixedSteps;
+        internal static bool inFixedStep;
 
         internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
@@ -170,6 +187,20 @@ namespace UnityEngine
             running.RemoveAll(c => c.done);
         }
 
-        internal static void Clear() { running = new List<Coroutine>(); }
+        // Once a frame, before Update: the fixed steps that this frame's scaled time holds.
+        internal static void RunFixedSteps()
+        {
+            fixedTimeDue += Time.deltaTime;
+            while (fixedTimeDue >= Time.fixedDeltaTime)
+            {
+                fixedTimeDue -= Time.fixedDeltaTime;
+                fixedSteps++;
+                inFixedStep = true;
+                ResumeAll();
+                inFixedStep = false;
+            }
+        }
+
+        internal static void Clear() { running = new List<Coroutine>(); fixedTimeDue = 0f; fixedSteps = 0; }
     }
 }

@@ -15,9 +15,9 @@
 // A GameObject gets a Transform; AddComponent<RectTransform>() or new GameObject(name, typeof(RectTransform))
 // replaces it with a RectTransform.
 //
-// Frame order: Start (pending), Update, coroutines, LateUpdate, OnGUI, trigger checks, InvokeRepeating, then at the
-// end of the frame the deferred Destroys, scene-load progress and a pending scene load; then the clock advances and
-// the one-frame input (a pressed IMGUI button too) is cleared.
+// Frame order: Start (pending), the fixed steps (coroutines waiting for one), Update, coroutines, LateUpdate, OnGUI,
+// trigger checks, InvokeRepeating, then at the end of the frame the deferred Destroys, scene-load progress and a
+// pending scene load; then the clock advances and the one-frame input (a pressed IMGUI button too) is cleared.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -88,6 +88,7 @@ namespace UnityEngine
                     Call(mb, "Start");
                 }
 
+                Coroutines.RunFixedSteps();
                 foreach (MonoBehaviour mb in behaviours.ToArray())
                     if (mb.started && mb.enabledOn && !mb.destroyed) Call(mb, "Update");
 
