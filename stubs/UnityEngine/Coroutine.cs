@@ -62,10 +62,9 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour owner;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        object waitingFor;        // null: one frame; WaitForSeconds; Coroutine; AsyncOperation
+        object waitingFor;        // null: one frame; WaitForSeconds; WaitForFixedUpdate; Coroutine; AsyncOperation
         float resumeTime;
         int yieldFrame;
-        int yieldFixedStep;
         internal bool done;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
@@ -78,9 +77,11 @@ namespace UnityEngine
 
         bool Ready()
         {
+            // A fixed wait resumes in the next fixed step, and nothing else does there; each step resumes a
+            // coroutine once at most, as ResumeAll goes through the ones running when it starts.
             bool fixedWait = waitingFor is WaitForFixedUpdate;
             if (fixedWait != Coroutines.inFixedStep) return false;
-            if (fixedWait) return Coroutines.fixedSteps > yieldFixedStep;
+            if (fixedWait) return true;
             if (Time.frameCount <= yieldFrame) return false;
             if (waitingFor is WaitForSeconds) return Time.time >= resumeTime;
             Coroutine c = waitingFor as Coroutine;
@@ -136,7 +137,6 @@ namespace UnityEngine
                 if (y is WaitForFixedUpdate)
                 {
                     waitingFor = y;
-                    yieldFixedStep = Coroutines.fixedSteps;
                     return;
                 }
                 WaitForSeconds w = y as WaitForSeconds;
@@ -162,7 +162,6 @@ namespace UnityEngine
     {
         static List<Coroutine> running = new List<Coroutine>();
         static float fixedTimeDue;
-        internal static int fixedSteps;
         internal static bool inFixedStep;
 
         internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
@@ -194,13 +193,12 @@ namespace UnityEngine
             while (fixedTimeDue >= Time.fixedDeltaTime)
             {
                 fixedTimeDue -= Time.fixedDeltaTime;
-                fixedSteps++;
                 inFixedStep = true;
                 ResumeAll();
                 inFixedStep = false;
             }
         }
 
-        internal static void Clear() { running = new List<Coroutine>(); fixedTimeDue = 0f; fixedSteps = 0; }
+        internal static void Clear() { running = new List<Coroutine>(); fixedTimeDue = 0f; }
     }
 }
