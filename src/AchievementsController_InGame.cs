@@ -59,7 +59,7 @@ public class AchievementsController_InGame : MonoBehaviour {
     /// The handler's argument is ignored, so each change event counts as exactly one jump whatever
     /// the new total is.
     /// </summary>
-    void GameVars_OnJumpedRabbitsChange (int knockedRabbits) {
+    void GameVars_OnJumpedRabbitsChange (int jumpedRabbits) {
         achievementsModel.IncrementAchievement (AchievementsModel.AchievementType.TotalJumpOnRabbit, 1);
         achievementsModel.IncrementAchievement (AchievementsModel.AchievementType.OneRunJumpOnRabbit, 1);
     }

@@ -135,7 +135,7 @@ public class AppVarsController : MonoBehaviour
 		gameModel.gameSession.OnStateStart -= GameSession_OnStateStart;
 	}
 
-	private void StoreModel_OnPurchaseSkin(StoreSkinModel storeVehicleModel)
+	private void StoreModel_OnPurchaseSkin(StoreSkinModel storeSkinModel)
 	{
 		appVars.Save();
 	}

@@ -900,8 +900,7 @@ class GlobalVars : MonoBehaviour
 			tempList = powerups["GlidingWok"];
 			break;
 		}
-		float amount = float.Parse (tempList [index].amount);
-		return amount;
+		return float.Parse (tempList [index].amount);
 	}
 
 	/// <summary>
@@ -911,8 +910,7 @@ class GlobalVars : MonoBehaviour
 	public string GetCoinSku(int index)
 	{
 		int thisIndex = index+1;
-		string thisSku = AmazonSkus[thisIndex];
-		return thisSku;
+		return AmazonSkus[thisIndex];
 	}
 
 	/// <summary>
@@ -938,11 +936,11 @@ class GlobalVars : MonoBehaviour
 	/// </summary>
 	public int GetCoinsCostForPowerup(string id, int index)
 	{
-		List<PowerUpProduct> price;
+		List<PowerUpProduct> productList;
 		
-		if(powerups.TryGetValue(id, out price))
+		if(powerups.TryGetValue(id, out productList))
 		{
-			return int.Parse(price[index].price);
+			return int.Parse(productList[index].price);
 		}
 		else
 		{

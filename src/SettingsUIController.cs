@@ -133,8 +133,8 @@ public class SettingsUIController : MonoBehaviour
         appModel.ftue.Save();
         appModel.appSession.CloseSettings();
 
-        bool rtn = appModel.appSession.CheckLivesOrStartLivesMenu(appModel.appVars);
-        if (rtn)
+        bool canPlay = appModel.appSession.CheckLivesOrStartLivesMenu(appModel.appVars);
+        if (canPlay)
         {
             if (!appModel.appVars.IsUnlocked)
             {

@@ -48,7 +48,7 @@ public class SkinsMenuController : MonoBehaviour
         appModel.appVars.OnBankCoinsChange += AppVars_OnBankCoinsChange;
         appModel.appSession.OnStateStart += AppSession_OnStateStart;
 
-        GlobalVars.Instance.OnStoreScroll += StoreUIController_OnStoreScroll;
+        GlobalVars.Instance.OnStoreScroll += GlobalVars_OnStoreScroll;
     }
 
     private void Update()
@@ -74,7 +74,7 @@ public class SkinsMenuController : MonoBehaviour
         //self:
         appModel.appVars.OnBankCoinsChange -= AppVars_OnBankCoinsChange;
         appModel.appSession.OnStateStart -= AppSession_OnStateStart;
-        GlobalVars.Instance.OnStoreScroll -= StoreUIController_OnStoreScroll;
+        GlobalVars.Instance.OnStoreScroll -= GlobalVars_OnStoreScroll;
     }
 
     private void Start()
@@ -93,7 +93,7 @@ public class SkinsMenuController : MonoBehaviour
 
     //********** METHODS **********//
 
-    void StoreUIController_OnStoreScroll(GameObject target, Vector3 localPos)
+    void GlobalVars_OnStoreScroll(GameObject target, Vector3 localPos)
     {
 
         // Scrolling and close-button linking only run when the FIRETV flag is set.

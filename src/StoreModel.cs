@@ -875,12 +875,12 @@ public class StoreModel : MonoSingleton<StoreModel>, ISavableGraph
 
             // The remote list for each id needs at least as many entries as upgradesData. Entry j
             // sets level j's duration and price, and extra remote entries are ignored.
-            List<GlobalVars.PowerUpProduct> pp = GlobalVars.Instance.powerups[upgradablePowerUpModels[i].id];
+            List<GlobalVars.PowerUpProduct> levels = GlobalVars.Instance.powerups[upgradablePowerUpModels[i].id];
 
             for (int j = 0; j < upgradablePowerUpModels[i].upgradesData.Count; j++)
             {
 
-                GlobalVars.PowerUpProduct p = pp[j];
+                GlobalVars.PowerUpProduct p = levels[j];
 
 
                 upgradablePowerUpModels[i].upgradesData[j].duration = int.Parse(p.amount);
