@@ -167,18 +167,18 @@ public class HermitePath : AbstractPath
             totalDistance += currentSegmentDistance;
 
             // define the kinematic segment for starting and ending
-            int lastSegvIndex = segmentsTotal - 1;
+            int lastSegmentIndex = segmentsTotal - 1;
             // On an open path the end extension line continues forward from the last vertex along
             // the end tangent.
-            if (!isClosed && i == lastSegvIndex)
+            if (!isClosed && i == lastSegmentIndex)
             {
                 endTangent = HermitePointTangent(1, p0, m0, p1, m1);
                 endTangent.Normalize();
-                endTangentAB.SetPoints(verts[lastSegvIndex + 1], verts[lastSegvIndex + 1] + stepEstimatedDistance * endTangent);
+                endTangentAB.SetPoints(verts[lastSegmentIndex + 1], verts[lastSegmentIndex + 1] + stepEstimatedDistance * endTangent);
 
                 endNormal = endTangent.PerpendicularCounterClockwise();
                 endNormal.Normalize();
-                endNormalAB.SetPoints(verts[lastSegvIndex + 1], verts[lastSegvIndex + 1] + stepEstimatedDistance * endNormal);
+                endNormalAB.SetPoints(verts[lastSegmentIndex + 1], verts[lastSegmentIndex + 1] + stepEstimatedDistance * endNormal);
             }
         }
     }
@@ -274,7 +274,7 @@ public class HermitePath : AbstractPath
     {
         HermiteStepAB closestStep = new HermiteStepAB();
         Vector2 distanceVector = Vector2.zero;
-        Vector2 closestPoint = Vector2.zero;
+        Vector2 closestOffset = Vector2.zero;
         float distance = 0;
         float closestDistance = float.PositiveInfinity;
 
@@ -294,7 +294,7 @@ public class HermitePath : AbstractPath
                 distance = distanceVector.magnitude;
                 if (distance < closestDistance)
                 {
-                    closestPoint = distanceVector;
+                    closestOffset = distanceVector;
                     closestDistance = distance;
                     closestStep = steps[j];
                 }
@@ -339,15 +339,15 @@ public class HermitePath : AbstractPath
         }
 
 
-        closestPoint = position - closestHermitePoint;
+        closestOffset = position - closestHermitePoint;
 
-        closestDistance = closestPoint.magnitude;
-        normal = closestPoint.normalized;
+        closestDistance = closestOffset.magnitude;
+        normal = closestOffset.normalized;
 
         tangent = normal.PerpendicularClockwise();
         // The sign of the offset is taken from the angle between the step direction and the offset
         // vector, so points on the left come out positive, matching GetPosition.
-        float sign = Mathf.Sign(MathfExtensions.SignedEulerAngle(closestStep.Forward, closestPoint.normalized));
+        float sign = Mathf.Sign(MathfExtensions.SignedEulerAngle(closestStep.Forward, closestOffset.normalized));
         // A point on the right gives the opposite offset, so both turn to keep the normal on the left.
         normal *= sign;
         tangent *= sign;
@@ -390,12 +390,12 @@ public class HermitePath : AbstractPath
         for (int i = 0; i < iterations; i++)
         {
 
-            float t = highT - lowT;
+            float rangeT = highT - lowT;
 
             for (int j = 0; j < subdivisions; j++)
             {
 
-                float normValue = (j + 0.5f) / subdivisions * t + lowT;
+                float normValue = (j + 0.5f) / subdivisions * rangeT + lowT;
 
                 Vector2 interpolatedPoint = HermitePoint(normValue, p0, m0, p1, m1);
                 float distance = (interpolatedPoint - position).magnitude;
@@ -407,8 +407,8 @@ public class HermitePath : AbstractPath
                 }
             }
 
-            lowT = closestT - 0.5f * t / subdivisions;
-            highT = closestT + 0.5f * t / subdivisions;
+            lowT = closestT - 0.5f * rangeT / subdivisions;
+            highT = closestT + 0.5f * rangeT / subdivisions;
         }
 
         return closestT;

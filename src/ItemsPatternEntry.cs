@@ -95,7 +95,7 @@ public class ItemsPatternEntry
     {
         if(checkInvalidPatternIDs)
         {
-            var isValid = false;
+            var hasInvalidIDs = false;
 
             // Invalid ids are appended to the previous list, which is not cleared between checks;
             // the list is null when all ids are valid.
@@ -108,11 +108,11 @@ public class ItemsPatternEntry
                         invalidPatternIDs = new List<string>();
                     }
                     invalidPatternIDs.Add(weightedId.id);
-                    isValid = true;
+                    hasInvalidIDs = true;
                 }
             }
 
-            if(!isValid)
+            if(!hasInvalidIDs)
             {
                 invalidPatternIDs = null;
             }

@@ -31,7 +31,7 @@ public class ItemsSegment
 	public void DataChanged()
 	{
         if(patternEntries != null)
-		    foreach(var patter in patternEntries) patter.DataChanged();
+		    foreach(var patternEntry in patternEntries) patternEntry.DataChanged();
         
         validSegmentsIDsAreDirty = true;
         foreach(var weightedId in nextSegmentIDs)
@@ -110,10 +110,10 @@ public class ItemsSegment
         {
             if(ItemsSequencer.Get() != null)
             {
-                var m = ItemsSequencer.Get().GetSegmentsIDs();
+                var segmentsIDs = ItemsSequencer.Get().GetSegmentsIDs();
                 // Removes only the first null id.
-                if(m.Contains(null)) m.Remove(null);
-                validSegmentsIDs = m;
+                if(segmentsIDs.Contains(null)) segmentsIDs.Remove(null);
+                validSegmentsIDs = segmentsIDs;
             }
             else
             {
@@ -150,7 +150,7 @@ public class ItemsSegment
     public void OnSelect()
     {
         if(patternEntries != null)
-            foreach(var patter in patternEntries) patter.OnSelect();
+            foreach(var patternEntry in patternEntries) patternEntry.OnSelect();
 
         validSegmentsIDsAreDirty = true;
         checkIfNextSegmentIDsAreValid = true;

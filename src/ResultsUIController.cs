@@ -394,7 +394,7 @@ public class ResultsUIController : MonoBehaviour
 
 		StartCoroutine(_ShowAchievementEarned((Delay1 + Delay2) + Delay2));
 
-        GoogleAnalyticsController.reportGameOver((int)Mathf.FloorToInt(gameModel.gameVars.Distance), gameModel.itemsModel.GetCurrentSegment(gameModel.gameVars.Distance));
+        GoogleAnalyticsController.reportGameOver(Mathf.FloorToInt(gameModel.gameVars.Distance), gameModel.itemsModel.GetCurrentSegment(gameModel.gameVars.Distance));
         GoogleAnalyticsController.reportCoinsEarned(gameModel.gameVars.CoinsAchievedThisRun, gameModel.gameVars.CoinsPickedUpThisRun, gameModel.gameVars.CoinsBouncedThisRun);
 
         if (GlobalVars.Instance.FIRETV)

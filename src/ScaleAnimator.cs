@@ -161,8 +161,7 @@ public class ScaleAnimator : MonoBehaviour
         animateScale = null;
         if (animationsQueue.Count > 0)
         {
-            ScaleAnimation animation2 = animationsQueue.Dequeue();
-            AnimateScale(animation2);
+            AnimateScale(animationsQueue.Dequeue());
         }
         if (animation.OnComplete != null)
         {

@@ -667,7 +667,7 @@ public class WokJumper : AbstractVehicle
         yield break;
     }
 
-    private void ItemsModel_OnCrushEnemy(GameObject fitRabbit)
+    private void ItemsModel_OnCrushEnemy(GameObject enemy)
     {
         BounceJump();
     }

@@ -168,7 +168,7 @@ public class WokRabbitCamera : MonoBehaviour
         float w = h * cam.aspect;
 
         // VerticalOffset is a fraction of the full visible height, since h is half of it.
-        var verticalOffsetVerticalOffset = h * VerticalOffset / 2f;
+        var verticalLift = h * VerticalOffset / 2f;
 
         // DistanceFromEdge 0 puts the ellipse on the screen edge; 1 collapses it onto the target.
         ellipseWidth = w * (1 - DistanceFromEdge);
@@ -179,20 +179,20 @@ public class WokRabbitCamera : MonoBehaviour
 
         // The offset shrinks the upper half of the ellipse and enlarges the lower half, keeping
         // the lifted ellipse inside the screen.
-        if (sin < 0) sin *= ellipseHeight + verticalOffsetVerticalOffset;
-        else sin *= (ellipseHeight - verticalOffsetVerticalOffset);
+        if (sin < 0) sin *= ellipseHeight + verticalLift;
+        else sin *= (ellipseHeight - verticalLift);
 
         // Facing backward (cos < 0) reduces the vertical lift, down to zero when facing straight
         // back.
-        if (cos < 0) verticalOffsetVerticalOffset += cos * verticalOffsetVerticalOffset;
+        if (cos < 0) verticalLift += cos * verticalLift;
 
         cos *= ellipseWidth;
 
-        var normalValue = target.PathTransform.PathPosition;
+        var pathPosition = target.PathTransform.PathPosition;
         // Height on the path is the ground level (when used) plus the target's scaled normal
         // offset.
-        normalValue.normalValue = (target.useGround ? target.ground : 0) + normalValue.normalValue * normalScale;
-        var pos = target.PathTransform.Path.GetPosition(normalValue) + new Vector3(cos, sin + verticalOffsetVerticalOffset, 0);
+        pathPosition.normalValue = (target.useGround ? target.ground : 0) + pathPosition.normalValue * normalScale;
+        var pos = target.PathTransform.Path.GetPosition(pathPosition) + new Vector3(cos, sin + verticalLift, 0);
 
         // Zoom 0 gives MinZ, 1 gives MaxZ; values outside 0..1 are clamped by Mathf.Lerp.
         pos.z = Mathf.Lerp(MinZ, MaxZ, cameraZoom);
