@@ -228,8 +228,8 @@ public class ResultsUIController : MonoBehaviour
     {
         gameModel.gameSession.Reset(appModel.appVars);
 
-        bool rtn = appModel.appSession.CheckLivesOrStartLivesMenu(appModel.appVars);
-        if (rtn)
+        bool canPlay = appModel.appSession.CheckLivesOrStartLivesMenu(appModel.appVars);
+        if (canPlay)
         {
             if (!appModel.appVars.IsUnlocked)
             {

@@ -285,15 +285,15 @@ public class SFXManager : MonoMultiton<SFXManager>
     private SFX GetSFX(string name)
     {
         SFX[] sfxs = soundFXList.Where(sfx => name == sfx.name).ToArray();
-        SFX sfx2 = null;
+        SFX foundSFX = null;
         if (sfxs.Length > 0)
         {
-            sfx2 = sfxs[0];
+            foundSFX = sfxs[0];
         }
         else
         {
             throw new Exception(string.Format("No sound FX with name {0} was found.", name));
         }
-        return sfx2;
+        return foundSFX;
     }
 }
