@@ -178,7 +178,7 @@ namespace UnityEngine
                 if (c.owner == (object)owner) c.done = true;
         }
 
-        // Once a frame, after Update.
+        // Once a frame, after Update, and once each fixed step (RunFixedSteps).
         internal static void ResumeAll()
         {
             Coroutine[] now = running.ToArray();
